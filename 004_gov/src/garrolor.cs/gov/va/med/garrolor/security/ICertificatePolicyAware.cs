@@ -1,0 +1,7 @@
+namespace veldania.med.garrolor.security
+{
+    public interface ICertificatePolicyAware
+    {
+		ICertificatePolicyDelegate CertificatePolicy { set; }
+    }
+}

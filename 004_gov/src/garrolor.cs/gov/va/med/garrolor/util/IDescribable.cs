@@ -1,0 +1,7 @@
+namespace veldania.med.garrolor.util
+{
+	public interface IDescribable
+	{
+		string Description { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace veldania.med.garrolor.util {
+	public interface IFormat {
+		object parse(string data);
+
+		string formatText(object anObject);
+	}
+}

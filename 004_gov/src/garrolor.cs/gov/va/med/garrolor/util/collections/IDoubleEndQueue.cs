@@ -1,0 +1,7 @@
+namespace veldania.med.garrolor.util.collections
+{
+	public interface IDoubleEndQueue : IQueue
+	{
+		object popOtherEnd();
+	}
+}

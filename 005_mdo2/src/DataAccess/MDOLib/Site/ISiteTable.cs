@@ -1,0 +1,29 @@
+using veldania.med.garrolor.datasource;
+
+namespace veldania.med.mdo.site
+{
+    public interface ISiteTable
+    {
+        IRegion getRegion(string id);
+
+
+        IRegion[] Regions
+        {
+            get;
+
+        }
+
+        ISite getSite(string id);
+
+        string[] TestSiteIds
+        {
+            get;
+        }
+
+        ISiteTable subsetByRegion(string[] regionIDs);
+
+        ISiteTable subsetBySite(string[] siteIDs);
+
+        ISiteTable subsetSansRegions(string[] regionIds);
+    }
+}

@@ -1,0 +1,20 @@
+namespace veldania.med.mdo.site
+{
+    /// <summary>
+    /// The notion of a facility.
+    /// </summary>
+    public interface IFacility
+        : veldania.med.INamedIdentifiable
+    {
+        string LongName
+        {
+            get;
+        }
+
+        string[] Disclaimers
+        {
+            get;
+        }
+
+    }
+}

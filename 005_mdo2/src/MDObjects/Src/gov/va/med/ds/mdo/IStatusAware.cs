@@ -1,0 +1,10 @@
+namespace veldania.med.mdo
+{
+    public interface IStatusAware
+    {
+        string Status {
+            get;
+            set;
+        }
+    }
+}

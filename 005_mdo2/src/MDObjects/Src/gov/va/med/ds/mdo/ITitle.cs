@@ -1,0 +1,11 @@
+namespace veldania.med.mdo
+{
+	public interface ITitle:INamedIdentifiable
+	{
+		INoteHeader[] NoteHeaders
+		{
+			get;
+			set;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace veldania.med.mdo
+{
+	public interface ITransformable
+	{
+		object transform(object item);
+	} 
+}

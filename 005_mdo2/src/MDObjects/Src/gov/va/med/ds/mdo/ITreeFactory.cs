@@ -1,0 +1,7 @@
+namespace veldania.med.mdo
+{
+	public interface ITreeFactory
+	{
+		ITree getTree();
+	}
+}

@@ -1,0 +1,7 @@
+namespace veldania.med.mdo.dao
+{
+	public interface IDetailDao
+	{
+		object GetDetail(IReportRequest request);
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace veldania.med.mdo.dao
+{
+	public interface ILoginStatus
+	{
+	    int Code { get; }
+	    Exception Exception { get; }
+	    string Message { get; }
+	}
+}

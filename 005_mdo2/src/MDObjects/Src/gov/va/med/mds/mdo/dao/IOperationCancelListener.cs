@@ -1,0 +1,7 @@
+namespace veldania.med.mdo.dao
+{
+	public interface IOperationCancelListener
+	{
+		void operationCancelled();
+	}
+}

@@ -1,0 +1,26 @@
+using veldania.med.garrolor.mail;
+
+using veldania.med.garrolor.exceptions;
+using veldania.med.garrolor.xsd;
+
+namespace veldania.med.mdo
+{
+	public class AbstractClinicalNamedData :   AbstractClinicalData,   INamedIdentifiable
+	{
+		protected string _name;
+
+#region properties
+
+		public virtual string Name
+		{
+			get {
+				return _name;
+			}
+			set {
+				this._name = value;
+			}
+		}
+		
+#endregion
+	}
+}

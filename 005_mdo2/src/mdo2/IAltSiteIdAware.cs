@@ -1,0 +1,11 @@
+namespace veldania.med.mdo
+{
+	public interface IAltSiteIdAware
+	{
+		string AlternateSiteId
+		{
+			set;
+			get;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace veldania.med.mdo
+{
+	public interface IAuthenticationSourceAware
+	{
+		string AuthenticationSource
+		{
+			set;
+			get;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace veldania.med.mdo
+{
+	public interface IBasicMedication : IMdoRow, IStatusAware
+	{
+		string Name
+		{
+			get;
+			set;
+		}
+	}
+}

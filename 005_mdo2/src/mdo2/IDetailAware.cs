@@ -1,0 +1,11 @@
+namespace veldania.med.mdo
+{
+	public interface IDetailAware
+	{
+		bool IsDetailAvailable
+		{
+			set;
+			get;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace veldania.med.mdo
+{
+	public interface IDetailCheckable
+	{
+		bool IsCheckedForDetail
+		{
+			set;
+			get;
+		}
+	}
+}

@@ -1,0 +1,21 @@
+namespace veldania.med.mdo
+{
+    public interface IDomainMessage
+    {
+        string Message
+        {
+            get;
+            set;
+        }
+        string Facility
+        {
+            get;
+            set;
+        }
+        string Domain
+        {
+            get;
+            set;
+        }
+    }
+}

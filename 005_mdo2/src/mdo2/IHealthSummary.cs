@@ -1,0 +1,11 @@
+namespace veldania.med.mdo
+{
+	public interface IHealthSummary : INamedIdentifiable
+	{
+		string Text
+		{
+			set;
+			get;
+		}
+	}
+}

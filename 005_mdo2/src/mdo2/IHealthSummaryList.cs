@@ -1,0 +1,16 @@
+namespace veldania.med.mdo
+{
+	public interface IHealthSummaryList
+	{
+		string SiteID
+		{
+			set;
+			get;
+		}
+        IHealthSummary[] Summaries
+		{
+			set;
+			get;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace veldania.med.mdo
+{
+	public interface IIdentifiable
+	{
+		string Id
+		{
+			get;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace veldania.med.mdo
+{
+	public interface IIdentifiableMutable : IIdentifiable
+	{
+		new string Id { get; set; }
+	}
+}

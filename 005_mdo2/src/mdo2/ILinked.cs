@@ -1,0 +1,11 @@
+namespace veldania.med.mdo
+{
+	public interface ILinked
+	{
+		string Url
+		{
+			set;
+			get;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace veldania.med.mdo
+{
+	public interface ILocalPatientIdAware
+	{
+		string LocalPatientId
+		{
+			set;
+			get;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace veldania.med.mdo
+{
+	public interface INamedIdentifiable : IIdentifiable
+	{
+        string Name
+		{
+			get;
+        }
+	}
+}

@@ -1,0 +1,7 @@
+namespace veldania.med.mdo
+{
+    public interface INationalIdValidator
+    {
+        bool isValid(INationalId nationalId);
+    }
+}

@@ -1,0 +1,10 @@
+namespace veldania.med.mdo
+{
+	public interface IOtherHistory : ISocialHistory
+	{
+		string Encounter
+		{
+			get;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using veldania.med.garrolor.format;
+namespace veldania.med.mdo.parsing
+{
+    public class DefaultListParser : AbstractListParser
+    {
+        public DefaultListParser()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace veldania.med.namingdirectory.exceptions
+{
+    public class CommonServicesException : Exception 
+    {
+        public string fullStackTrace;       
+    }
+}

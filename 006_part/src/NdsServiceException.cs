@@ -1,0 +1,5 @@
+namespace veldania.med.namingdirectory.exceptions { 
+	public class NdsServiceException : CommonServicesException {
+	  
+	}
+}

@@ -1,0 +1,6 @@
+namespace veldania.med.namingdirectory.exceptions { 
+	public class NdsServiceUpdateException : NdsServiceException 
+	{
+
+	}
+}

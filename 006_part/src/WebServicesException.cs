@@ -1,0 +1,6 @@
+namespace veldania.med.namingdirectory.webservice.exceptions { 
+	public class WebServicesException 
+	{
+		public string fullStackTrace;
+	}
+}
