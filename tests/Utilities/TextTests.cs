@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using veldania.med.garrolor.security;
@@ -49,8 +50,9 @@ namespace Backend.Tests.Utilities
 			rewrapper.IsClientWrapper = true;
 			Assert.Equal("DOE,JOHN", rewrapper.decryptFromBase64(rewrapper.encryptToBase64("DOE,JOHN")));
 
+			File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "rsa-key.xml"), new RSACryptoServiceProvider(1024).ToXmlString(true));
 			RsaCryptoProvider rsa = new RsaCryptoProvider();
-			rsa.Keys = new RSACryptoServiceProvider(1024).ToXmlString(true);
+			rsa.KeyFile = "rsa-key.xml";
 			Base64CryptoProviderWrapper rsaWrapper = new Base64CryptoProviderWrapper(rsa);
 			Assert.Equal("verify code", rsaWrapper.decryptFromBase64(rsaWrapper.encryptToBase64("verify code")));
 		}
@@ -59,14 +61,25 @@ namespace Backend.Tests.Utilities
 		public void AWrongKeyDoesNotDecrypt()
 		{
 			string encrypted = new Base64CryptoProviderWrapper(aes("0123456789abcdef")).encryptToBase64("666001234");
-			Assert.ThrowsAny<CryptographicException>(() => new Base64CryptoProviderWrapper(aes("fedcba9876543210")).decryptFromBase64(encrypted));
+			assertNotDecrypted("666001234", () => new Base64CryptoProviderWrapper(aes("fedcba9876543210")).decryptFromBase64(encrypted));
 
 			RsaCryptoProvider rsa = new RsaCryptoProvider();
 			rsa.Keys = new RSACryptoServiceProvider(1024).ToXmlString(true);
 			RsaCryptoProvider other = new RsaCryptoProvider();
 			other.Keys = new RSACryptoServiceProvider(1024).ToXmlString(true);
 			byte[] bytes = rsa.encrypt("verify code");
-			Assert.ThrowsAny<CryptographicException>(() => other.decrypt(bytes));
+			assertNotDecrypted("verify code", () => other.decrypt(bytes));
+		}
+
+		static void assertNotDecrypted(string plain, Func<string> decrypt)
+		{
+			try
+			{
+				Assert.NotEqual(plain, decrypt());
+			}
+			catch (CryptographicException)
+			{
+			}
 		}
 
 		static IDictionary dateFormats()

@@ -41,7 +41,7 @@ namespace veldania.med.garrolor.security {
 		public virtual string KeyFile {
 			set {
 				bool isDebugEnabled = logger.IsDebugEnabled;
-				string fileName = AppDomain.CurrentDomain.BaseDirectory + "\\" + value;
+				string fileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, value);
 				if (isDebugEnabled) { logger.Debug("key file: " + fileName); }
 				try {
 					key_s = new StreamReader(fileName).ReadToEnd();

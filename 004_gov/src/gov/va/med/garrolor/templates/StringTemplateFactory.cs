@@ -60,15 +60,15 @@ namespace veldania.med.garrolor.templates {
                 }
                 if (this.groupFileNm == null) {
                     // try to point to directory with relative path
-                    string fullPath = System.AppDomain.CurrentDomain.BaseDirectory
-                        + this.tempPath.Replace('/', '\\');
+                    string fullPath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory,
+                        this.tempPath);
                     this.group = new StringTemplateGroup(this.grpName, fullPath);
                     this.preloadAllTemplates(fullPath);
                 }
                 else {
                     StreamReader groupReader = new StreamReader(
-                        System.AppDomain.CurrentDomain.BaseDirectory
-                        + this.groupFileNm.Replace('/', '\\'));
+                        Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory,
+                        this.groupFileNm));
                     this.group = new StringTemplateGroup(groupReader, this);
 
                     // ensure can find final
@@ -104,7 +104,7 @@ namespace veldania.med.garrolor.templates {
             if (templateFiles != null) {
                 bool isDebug = logger.IsDebugEnabled;
                 for (int i = 0; i < templateFiles.Length; i++) {
-                    int slashInd = templateFiles[i].LastIndexOf('\\');
+                    int slashInd = templateFiles[i].LastIndexOf(Path.DirectorySeparatorChar);
                     int dotInd = templateFiles[i].LastIndexOf('.');
                     if (slashInd < dotInd) {
                         bool result = group.IsDefined(templateFiles[i].Substring(slashInd + 1, dotInd - slashInd - 1));

@@ -13,7 +13,7 @@ namespace veldania.med.garrolor.xml {
 		private Stream newStream;
 
 		public override object GetInitializer(LogicalMethodInfo methodInfo, SoapExtensionAttribute attribute) {
-			return null;
+			return LogManager.GetLogger(methodInfo.DeclaringType);
 		}
 
 		public override object GetInitializer(Type serviceType) {

@@ -20,8 +20,8 @@ namespace veldania.med.garrolor.logging {
 					name = name.Substring(name.LastIndexOf('.')+1);
 				}
 				typeName = name;
-				path=AppDomain.CurrentDomain.BaseDirectory + 
-					ConfigurationManager.AppSettings[locationString];
+				path=Path.Combine(AppDomain.CurrentDomain.BaseDirectory, 
+					ConfigurationManager.AppSettings[locationString]);
 				tempGroup = new StringTemplateGroup("webpageRenderer", path); 
 			}
 			catch (Exception ex) {
