@@ -233,27 +233,27 @@ namespace veldania.med.mdo.dates{
 
                 if (hour.Length < 2)
                 {
-                    hour = hour + "0";
+                    hour = "0" + hour;
                 }
                 if (hour.Length < 2)
                 {
-                    hour = hour + "0";
+                    hour = "0" + hour;
                 }
                 if (min.Length < 2)
                 {
-                    min = min + "0";
+                    min = "0" + min;
                 }
                 if (min.Length < 2)
                 {
-                    min = min + "0";
+                    min = "0" + min;
                 }
                 if (sec.Length < 2)
                 {
-                    sec = sec + "0";
+                    sec = "0" + sec;
                 }
                 if (sec.Length < 2)
                 {
-                    sec = sec + "0";
+                    sec = "0" + sec;
                 }
 
                 return year + month + day + "." + hour + min + sec;

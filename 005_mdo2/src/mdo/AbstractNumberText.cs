@@ -6,7 +6,7 @@ namespace veldania.med.mdo.text
 	/// </summary>
 	/// <version>  2.0
 	/// </version>
-	public class AbstractNumberText:AbstractTextSource
+	public class AbstractNumberText:AbstractTextField
 	{
 		/// <summary> Provide the <i>effective zero</i> differential to assume when examining
 		/// double values according to their relative closeness to <code>0.0</code>.

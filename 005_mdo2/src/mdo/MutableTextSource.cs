@@ -15,7 +15,7 @@ namespace veldania.med.mdo.text
     /// </summary>
     /// <version>  I1B - PRODUCTION version - 12-JUL-2001
     /// </version>
-    public class MutableTextSource : AbstractTextSource
+    public class MutableTextSource : AbstractTextField
     {
         // converted from I2B to I3B Strings to MVD
         public MutableTextSource()

@@ -1,6 +1,7 @@
 using System;
 using veldania.med.mdo.site;
 using veldania.med.mdo.text;
+using veldania.med.mdo.dao;
 
 namespace veldania.med.mdo
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using veldania.med.garrolor.services.config;
 using veldania.med.garrolor.util;
 using log4net;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using veldania.med.garrolor.services.config;
 
 namespace veldania.med.mdo
 {

@@ -1,5 +1,4 @@
 using System.Collections;
-using veldania.med.garrolor.services.config;
 using log4net;
 using veldania.med.garrolor.util.collections;
 

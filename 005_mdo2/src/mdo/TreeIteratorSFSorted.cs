@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using veldania.med.garrolor.exceptions;
-using veldania.med.garrolor.services.config;
 using log4net;
 using veldania.med.garrolor.util.collections;
 

@@ -1,5 +1,4 @@
 using System;
-using veldania.med.garrolor.services.spring;
 using veldania.med.garrolor.util;
 using veldania.med.mdo.dao;
 

@@ -3,7 +3,7 @@ using veldania.med.mdo.site;
 
 namespace veldania.med.mdo
 {
-	public interface IMdoRow : IFacilityInfoAware, ISiteIdIdentifiable, IProtocolAware, IDetailAware
+	public interface IMdoRow : IIdentifiable, IFacilityInfoAware, ISiteIdIdentifiable, IProtocolAware, IDetailAware
 	{
 		int RowId
 		{

@@ -66,7 +66,7 @@ namespace veldania.med.mdo
 		mdoName2PropertyNameMap.Add("RESPIRATION", RESPIRATION);
 		mdoName2PropertyNameMap.Add("TEMPERATURE", TEMPERATURE);
 		mdoName2PropertyNameMap.Add("WEIGHT", WEIGHT);
-		mdoName2PropertyNameMap.Add(MESSAGE, MESSAGE);
+		mdoName2PropertyNameMap.Add("MESSAGE", MESSAGE);
 		mdoName2PropertyNameMap.Add("BMI", BMI);
 		mdoName2PropertyNameMap.Add("FLOW RATE", FLOW_RATE);
 		mdoName2PropertyNameMap.Add("O2 CONCENTRATION", O2_CONCENTRATION); 

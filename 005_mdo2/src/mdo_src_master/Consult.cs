@@ -5,7 +5,6 @@ using veldania.med.mdo.dao;
 using veldania.med.mdo.dates;
 using veldania.med.mdo.person;
 using veldania.med.mdo.text;
-using veldania.med.mdo.user;
 using veldania.med.garrolor.text;
 
 namespace veldania.med.mdo

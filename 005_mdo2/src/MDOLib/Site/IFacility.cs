@@ -4,7 +4,7 @@ namespace veldania.med.mdo.site
     /// The notion of a facility.
     /// </summary>
     public interface IFacility
-        : veldania.med.INamedIdentifiable
+        : veldania.med.mdo.INamedIdentifiable
     {
         string LongName
         {

@@ -1,4 +1,3 @@
-using veldania.med.garrolor.datasource;
 
 namespace veldania.med.mdo.site
 {

@@ -76,7 +76,7 @@ namespace veldania.med.mdo.person
         {
             get
             {
-                return (_level == 0);
+                return (_level > 0);
             }
         }
 

@@ -1,7 +1,5 @@
-using veldania.med.garrolor.mail;
 
 using veldania.med.garrolor.exceptions;
-using veldania.med.garrolor.xsd;
 using System.Text;
 using veldania.med.mdo.dates;
 using veldania.med.mdo.dao;

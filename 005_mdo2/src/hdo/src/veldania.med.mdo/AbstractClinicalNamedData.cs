@@ -1,7 +1,5 @@
-using veldania.med.garrolor.mail;
 
 using veldania.med.garrolor.exceptions;
-using veldania.med.garrolor.xsd;
 
 namespace veldania.med.mdo
 {

@@ -1,5 +1,4 @@
 using veldania.med.garrolor.exceptions;
-using veldania.med.garrolor.xsd;
 using veldania.med.mdo.dates;
 using veldania.med.mdo.dao;
 using veldania.med.mdo.site;

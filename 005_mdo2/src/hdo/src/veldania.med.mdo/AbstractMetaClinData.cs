@@ -1,6 +1,5 @@
 using System.Text;
 
-using veldania.med.garrolor.xsd;
 using veldania.med.mdo.dates;
 using veldania.med.mdo.dao;
 using veldania.med.mdo.site;

@@ -1,5 +1,4 @@
 using veldania.med.mdo.text;
-using veldania.med.mdo.io;
 using veldania.med.mdo;
 
 namespace veldania.med.mdo

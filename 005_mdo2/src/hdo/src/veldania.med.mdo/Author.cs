@@ -2,7 +2,6 @@ using System;
 
 using veldania.med.garrolor.text;
 using veldania.med.garrolor.util;
-using veldania.med.garrolor.xsd;
 using veldania.med.mdo.person;
 
 namespace veldania.med.mdo

@@ -1,4 +1,3 @@
-using veldania.med.garrolor.xsd;
 using veldania.med.mdo.text;
 using veldania.med.mdo.dates;
 

@@ -1,4 +1,3 @@
-using veldania.med.garrolor.xsd;
 
 namespace veldania.med.mdo
 {

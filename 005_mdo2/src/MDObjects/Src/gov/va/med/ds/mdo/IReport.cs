@@ -5,7 +5,7 @@ using veldania.med.mdo.dao;
 
 namespace veldania.med.mdo
 {
-	public interface IReport: INoteHeader, IDetailErrorAware, ITextField,ILinkedReport
+	public interface IReport: INoteHeader, IDetailErrorAware, ITextField,ILinkedReport, IDetailCheckable
 	{
 		string Title { get; }
 		string Location { get; }

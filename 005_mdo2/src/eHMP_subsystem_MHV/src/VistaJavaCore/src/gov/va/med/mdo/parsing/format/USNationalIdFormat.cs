@@ -11,7 +11,7 @@ using veldania.med.garrolor.util;
 namespace veldania.med.mdo.parsing.format
 {
 	
-	public class USNationalIdFormat:IFormat
+	public class USNationalIdFormat:IFormat, INationalIdValidator
 	{
 		/// <summary> Publically test if a string is a properly formatted US SSN</summary>
 		/// <param name="text">text to test
@@ -221,6 +221,12 @@ namespace veldania.med.mdo.parsing.format
 			}
 			
 			return (buf.ToString());
+		}
+
+		/// <summary> A national id is valid when its raw id is a formattable number: at least 9 digits.</summary>
+		public virtual bool isValid(INationalId nationalId)
+		{
+			return nationalId != null && isFormattableNumber(nationalId.RawNationalId);
 		}
 	}
 }

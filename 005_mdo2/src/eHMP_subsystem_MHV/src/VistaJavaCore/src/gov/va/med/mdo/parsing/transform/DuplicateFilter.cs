@@ -43,7 +43,7 @@ namespace veldania.med.mdo.parsing.transform
 		protected System.String _toMatchProtocol;
 		protected System.String _keepingProtocol;
 		
-		protected virtual void  annotateItem(veldania.med.mdo.api.IMdoRow row)
+		protected virtual void  annotateItem(veldania.med.mdo.IMdoRow row)
 		{
 			if (row.Annotation != null && row.Annotation.Length > 0)
 			{
@@ -66,12 +66,12 @@ namespace veldania.med.mdo.parsing.transform
 				System.Collections.IList theList = (System.Collections.IList) bagItem;
 				for (int i = 0; i < theList.Count; i++)
 				{
-					annotateItem((veldania.med.mdo.api.IMdoRow) theList[i]);
+					annotateItem((veldania.med.mdo.IMdoRow) theList[i]);
 				}
 			}
 			else
 			{
-				annotateItem((veldania.med.mdo.api.IMdoRow) bagItem);
+				annotateItem((veldania.med.mdo.IMdoRow) bagItem);
 			}
 		}
 		
@@ -96,7 +96,7 @@ namespace veldania.med.mdo.parsing.transform
 				
 				for (int i = 0; i < data.Count; i++)
 				{
-					veldania.med.mdo.api.IMdoRow mdoRow = (veldania.med.mdo.api.IMdoRow) data[i];
+					veldania.med.mdo.IMdoRow mdoRow = (veldania.med.mdo.IMdoRow) data[i];
 					System.String facility = mdoRow.Facility;
 					
 					System.Text.StringBuilder mKeyBuf = new System.Text.StringBuilder();

@@ -29,7 +29,7 @@ namespace veldania.med.mdo.parsing.transform
 		}
 		protected System.String _cdsName = "CDS";
 		
-		public virtual void  annotateItem(veldania.med.mdo.api.IMdoRow row)
+		public virtual void  annotateItem(veldania.med.mdo.IMdoRow row)
 		{
 			row.Annotation = _cdsName;
 		}
@@ -45,12 +45,12 @@ namespace veldania.med.mdo.parsing.transform
 				System.Collections.IList theList = (System.Collections.IList) bagItem;
 				for (int i = 0; i < theList.Count; i++)
 				{
-					annotateItem((veldania.med.mdo.api.IMdoRow) theList[i]);
+					annotateItem((veldania.med.mdo.IMdoRow) theList[i]);
 				}
 			}
 			else
 			{
-				annotateItem((veldania.med.mdo.api.IMdoRow) bagItem);
+				annotateItem((veldania.med.mdo.IMdoRow) bagItem);
 			}
 		}
 		
@@ -72,7 +72,7 @@ namespace veldania.med.mdo.parsing.transform
 				
 				for (int i = 0; i < data.Count; i++)
 				{
-					veldania.med.mdo.api.IMdoRow mdoRow = (veldania.med.mdo.api.IMdoRow) data[i];
+					veldania.med.mdo.IMdoRow mdoRow = (veldania.med.mdo.IMdoRow) data[i];
 					System.String facility = mdoRow.Facility;
 					
 					System.Text.StringBuilder mKeyBuf = new System.Text.StringBuilder();

@@ -46,7 +46,7 @@ namespace veldania.med.mdo.parsing.transform
 				
 				for (int i = 0; i < objects.Count; i++)
 				{
-					veldania.med.mdo.api.IMdoRow mdoRow = (veldania.med.mdo.api.IMdoRow) objects[i];
+					veldania.med.mdo.IMdoRow mdoRow = (veldania.med.mdo.IMdoRow) objects[i];
 					System.String facility = mdoRow.Facility;
 					
 					System.Text.StringBuilder mKeyBuf = new System.Text.StringBuilder();

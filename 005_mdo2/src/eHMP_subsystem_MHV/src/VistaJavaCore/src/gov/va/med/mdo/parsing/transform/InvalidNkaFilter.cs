@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Spring.Collections;
-using veldania.med.mdo.api;
 
 /// <summary>	
 /// There is a need to remove and transform objects based upon attributes of

@@ -1,0 +1,11 @@
+namespace veldania.med.mdo
+{
+	/// <summary>A plain report that has addenda.</summary>
+	public class PlainReportTypeWithAddenda : PlainReportType
+	{
+		/// <summary></summary>
+		public override bool IsAddendaParent {
+			get { return true; }
+		}
+	}
+}
