@@ -18,6 +18,7 @@ namespace veldania.med.garrolor.text
 		public const string AMPERSAND = "&";
 		public const string ATSIGN = "@";
 		public const string CARET = "^";
+		public const string CARROT = CARET;
 		public const string COLON = ":";
 		public const string COMMA = ",";
 		public const string CRLF = "\r\n";

@@ -66,6 +66,55 @@ namespace veldania.med.mdo.parsing
 			return 0;
 		}
 		
+		/// <summary> Cuts numbered lines into records: a line numbered 1 starts a record, and line N fills the
+		/// cells of the N-th line chunker. A repeated line of a multiline chunker is appended on a new line;
+		/// lines before the first record or numbered out of range are skipped.</summary>
+		/// <returns> the records, or null when there is none</returns>
+		public virtual System.String[][] chunkify(System.String rawData)
+		{
+			if (rawData == null || _lineChunkers == null)
+			{
+				return null;
+			}
+			System.Collections.ArrayList records = new System.Collections.ArrayList();
+			System.String[] record = null;
+			bool[] seen = null;
+			foreach (System.String rawLine in rawData.Split(CRLF))
+			{
+				System.String line = rawLine.TrimEnd('\r');
+				int sepIdx = line.IndexOf(_lineNumberSeparator);
+				int lineNum;
+				if (sepIdx < 1 || !System.Int32.TryParse(line.Substring(0, sepIdx).Trim(), out lineNum)
+					|| lineNum < 1 || lineNum > _lineChunkers.Length)
+				{
+					continue;
+				}
+				if (lineNum == 1)
+				{
+					record = new System.String[recSize];
+					seen = new bool[_lineChunkers.Length];
+					records.Add(record);
+				}
+				if (record == null)
+				{
+					continue;
+				}
+				bool append = seen[lineNum - 1] && _lineChunkers[lineNum - 1].IsMultiline;
+				System.String[] chunks = _lineChunkers[lineNum - 1].getChunks(line);
+				for (int j = 0; j < chunks.Length; j++)
+				{
+					int pos = calcPosition(lineNum - 1, j);
+					record[pos] = append ? record[pos] + CRLF + chunks[j] : chunks[j];
+				}
+				seen[lineNum - 1] = true;
+			}
+			if (records.Count < 1)
+			{
+				return null;
+			}
+			return (System.String[][]) records.ToArray(typeof(System.String[]));
+		}
+		
 		protected void  maybeInitChunkers()
 		{
 			if (_lineChunkers == null || _lineNumberSeparator == null)

@@ -725,6 +725,7 @@ namespace veldania.med.mdo.dao.vista
 								data.Add(observation);
 							}
 							observation = new ChemHem();
+							refRange = "";
 							observation.IsDetailAvailable = detailAvailable;
 							observation.Protocol = protocol;
 							if (cells.Length != 2)
