@@ -21,6 +21,7 @@ public class BusinessDelegateFactory
 		// Fields
 		//
 
+    private            static readonly ILog logger     = LogManager.GetLogger(typeof(BusinessDelegateFactory)) ;
 	private static     BusinessDelegateFactory instance = new BusinessDelegateFactory() ;
  	protected const    string CAIP_CONFIG_FILE          = "caipConfigFile"      ;
  	private            Object bdInstanceCacheMutex      = new Object()          ; //synchronization lock
@@ -32,7 +33,6 @@ public class BusinessDelegateFactory
 	private readonly   string defaultCaipConfigFileName = "caipConfig.xml"      ; //name of configuration file from which to grab service information for creating business delegates.
 	private            SortedList ndsConnectionDDInfoList = new SortedList()    ; //set in configureCaip and flushCaipConfigurationCache
     private            PerformanceMetricsInfoImpl performanceMetricsInfo        ;
-    private            static readonly ILog logger     = LogManager.GetLogger(typeof(BusinessDelegateFactory)) ;
 	private            string site            = ""                              ;
 
     //constructors
@@ -236,7 +236,7 @@ public class BusinessDelegateFactory
             //obtain interface version and figure out which service endpoint to use
             BusinessDelegateInfo businessDelegateInfo = businessDelegate.getBusinessDelegateInfo();
 
-            if (TechnologyEnum.FAA == TechnologyType.fromString(businessDelegateDDInfo.TechnologyType).getValue())
+            if (TechnologyEnum._LOCAL_OBJECT == TechnologyType.fromString(businessDelegateDDInfo.TechnologyType).getValue())
             {
                 return null;
             }
@@ -277,7 +277,7 @@ public class BusinessDelegateFactory
     {
         TechnologyEnum delegateTech = serviceEndpoint.getServiceInfo().technology.getValue();
 
-        if (delegateTech != TechnologyEnum.WEB)
+        if (delegateTech != TechnologyEnum._WEB_SERVICE)
         {
             return;
         }

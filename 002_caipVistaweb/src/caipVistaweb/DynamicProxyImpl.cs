@@ -177,7 +177,7 @@ namespace veldania.med.vistaweb.mdo.caip
 
 	    public string TypeName
 	    {
-		    get{ throw new NotSupportedException("TypeName for DynamicProxy isn't supported"); }
+		    get{ return null; }
 		    set{ throw new NotSupportedException("TypeName for DynamicProxy isn't supported");}
 	    }
 	    #endregion
