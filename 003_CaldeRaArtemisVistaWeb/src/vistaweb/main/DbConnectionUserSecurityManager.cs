@@ -4,7 +4,6 @@ using Antlr.StringTemplate;
 using log4net;
 
 using veldania.med.garrolor.security;
-using veldania.med.garrolor.security.dao;
 
 using veldania.med.vistaweb.data.meta;
 
@@ -253,14 +252,14 @@ namespace veldania.med.vistaweb.data.vista {
 					string siteId      = reader.GetString(4);
 					string siteName    = reader.GetString(5);
 					string principalId = reader.GetString(6);
-					String value       = nationalId + "^" + userDuz + "^" + userName + "^" + siteId + "^" + siteName + "^" + principalId + "^";
+					String value       = nationalId + "^" + userName + "^" + siteName + "^" + siteId + "^" + userDuz + "^" + principalId + "^";
 					if (sessionType != null && value != null)
 					{
 						if (debug)
 						{
 							logger.Debug("getUserPrincipal: user principal created");
 						}
-						principal = new VistaPrincipal(sessionType, value);
+						principal = new VistaPrincipal(siteId, value);
 						break;
 					}
 				}

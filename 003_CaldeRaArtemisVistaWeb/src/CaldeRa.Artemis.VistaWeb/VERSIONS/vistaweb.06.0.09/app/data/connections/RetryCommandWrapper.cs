@@ -5,7 +5,7 @@ namespace veldania.med.vistaweb.data.meta
     using System;
     using System.Data;
 
-	public class RetryCommandWrapper : IDbCommandWrapper
+	public class RetryCommandWrapper : IDbCommand, IDbCommandWrapper
 	{
         protected DbConnectionRetryWrapper _wrapper;
         protected ILog _logger;
