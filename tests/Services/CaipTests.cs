@@ -23,7 +23,7 @@ namespace Backend.Tests.Services
 		public const string CDS_DELEGATE = "CaipClinicalDataServiceDelegateWebService";
 
 		/// <summary>Registers the CDS delegate's service at the given URLs (priority in order) and points CAIP at the directory.</summary>
-		public static void configure(NamingDirectoryStandIn nds, params string[] cdsUrls)
+		internal static void configure(NamingDirectoryStandIn nds, params string[] cdsUrls)
 		{
 			ServiceInfoVO service = new ServiceInfoVO();
 			service.name = CDS_DELEGATE;

@@ -1,5 +1,4 @@
 using System;
-using veldania.med.mdo.exceptions;
 using System.Net;
 using System.Net.Sockets;
 using veldania.med.garrolor.util;

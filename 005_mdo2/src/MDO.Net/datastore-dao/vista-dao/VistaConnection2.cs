@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Net.Sockets;
 using System.Net;
-using veldania.med.mdo.exceptions;
 using veldania.med.garrolor.util.metrics;
 
 namespace veldania.med.mdo.dao.vista
@@ -885,7 +884,7 @@ namespace veldania.med.mdo.dao.vista
 			else // when there's a pongBack time captured and if we've exceeded the 
 				 // maximum remaining time allowed for the ping thread...
 			{
-				answer = ( Math.Abs(System.DateTime.Now.Subtract(pongBack.Time).Minutes) >= this._maxPingMinutes );
+				answer = ( Math.Abs(System.DateTime.Now.Subtract(pongBack.Time).TotalMinutes) >= this._maxPingMinutes );
 			}
 			
 			// Debug logging...

@@ -1,5 +1,4 @@
 using veldania.med.garrolor.util;
-using veldania.med.mdo.exceptions;
 using veldania.med.mdo.person;
 using veldania.med.mdo.site;
 namespace veldania.med.mdo.dao {

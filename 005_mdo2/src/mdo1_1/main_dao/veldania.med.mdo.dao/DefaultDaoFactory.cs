@@ -1,11 +1,7 @@
 using System;
 using System.Collections;
 using System.Threading;
-using veldania.med.garrolor.cssinterface;
-using veldania.med.garrolor.cssinterface.hdsobjects;
-using veldania.med.mdo.patientlookup;
 using veldania.med.mdo.person;
-using veldania.med.mdo.source;
 using veldania.med.mdo.site;
 using Spring.Context;
 

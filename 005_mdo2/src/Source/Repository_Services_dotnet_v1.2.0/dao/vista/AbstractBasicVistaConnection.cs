@@ -1,5 +1,4 @@
 using log4net;
-using veldania.med.mdo.dao.exceptions;
 
 namespace veldania.med.mdo.dao.vista
 {

@@ -35,10 +35,14 @@ namespace veldania.med.mdo.person
 			set { domain = value; }
 		}
 
-		/// <summary>The user's id at its own site.</summary>
+		/// <summary>The user's id at its own site, or null when it has none there.</summary>
 		public virtual ISiteIdentifiable PrimarySiteId
 		{
-			get { return site == null ? null : new SiteIdentifiable(site.Id, getIdForSite(site.Id)); }
+			get
+			{
+				string id = site == null ? null : getIdForSite(site.Id);
+				return id == null ? null : new SiteIdentifiable(site.Id, id);
+			}
 		}
 	}
 }

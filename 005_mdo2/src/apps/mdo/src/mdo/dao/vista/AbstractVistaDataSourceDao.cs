@@ -70,7 +70,7 @@ public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSour
                 if ("".Equals(rex)) {
                     return null;
                 }
-                RxIV[] rxIVs = ParseHelper.toRxIV(rex, Protocol, _daoContext.isDetailAvailable(AbstractPatientDetailDao.ACTIVE_IVS));
+                RxIV[] rxIVs = ParseHelper.toRxIV(rex, Protocol, _daoContext.isDetailAvailable(AbstractDataSourceDao.ACTIVE_IVS));
                 if (rxIVs == null || rxIVs.Length < 1) {
                     return CollectionUtils.EmptyListInstance;
                 }
@@ -78,7 +78,7 @@ public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSour
                 for (int i = 0; i < rxIVs.Length; i++) {
                     rxIvs.Add(rxIVs[i]);
                 }
-                processDetailAvailable(rxIvs, AbstractPatientDetailDao.ACTIVE_IVS);
+                processDetailAvailable(rxIvs, AbstractDataSourceDao.ACTIVE_IVS);
                 return rxIvs;
             } catch (Exception e) {
                 logger.Error(Site.Id + " active outpatient RX error for " + _localPatientId + " " + interval, e);
@@ -92,7 +92,7 @@ public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSour
                 if ("".Equals(rex)) {
                     return null;
                 }
-                return ParseHelper.toRxop(rex, interval, Protocol, _daoContext.isDetailAvailable(AbstractPatientDetailDao.ACTIVE_RX));
+                return ParseHelper.toRxop(rex, interval, Protocol, _daoContext.isDetailAvailable(AbstractDataSourceDao.ACTIVE_RX));
             } catch (Exception e) {
                 logger.Error(Site.Id + " active outpatient RX error for " + _localPatientId + " " + interval, e);
                 return ParseHelper.getRxopErrorList(e, interval, Protocol, Site);
@@ -113,7 +113,7 @@ public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSour
             if (rex == null) {
                 return null;
             }
-            return ParseHelper.toAllergyRpts(rex, Protocol, _daoContext.isDetailAvailable(AbstractPatientDetailDao.ALLERGIES));
+            return ParseHelper.toAllergyRpts(rex, Protocol, _daoContext.isDetailAvailable(AbstractDataSourceDao.ALLERGIES));
         }
 
         private string getARP(string LRdfn, string date, string type) {
@@ -139,7 +139,7 @@ public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSour
             if ("".Equals(rex)) {
                 return null;
             }
-            return ParseHelper.toChemHem(rex, Protocol, _daoContext.isDetailAvailable(AbstractPatientDetailDao.LABS));
+            return ParseHelper.toChemHem(rex, Protocol, _daoContext.isDetailAvailable(AbstractDataSourceDao.LABS));
         }
 
         public override ICytology[] getCytologyMDOs(string patientId, ITimeInterval interval) {
@@ -258,7 +258,7 @@ public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSour
             if ("".Equals(rex)) {
                 return null;
             }
-            return ParseHelper.toLabOrder(rex, Protocol, _daoContext.isDetailAvailable(AbstractPatientDetailDao.LAB_ORDER));
+            return ParseHelper.toLabOrder(rex, Protocol, _daoContext.isDetailAvailable(AbstractDataSourceDao.LAB_ORDER));
         }
 
         public override string LocalPatientId {
@@ -322,7 +322,7 @@ public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSour
                     return null;
                 }
                 IList _otherMedications = (IList)((IFormat)_daoContext.ParserMap[(Protocol.ToLower() + ".otherMedication")]).parse(rex);
-                processDetailAvailable(_otherMedications, AbstractPatientDetailDao.OTHER_MEDS);
+                processDetailAvailable(_otherMedications, AbstractDataSourceDao.OTHER_MEDS);
                 return _otherMedications;
             } catch (Exception e) {
                 logger.Error(Site.Id + " other medication retrieval error for " + _localPatientId, e);
@@ -634,7 +634,7 @@ public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSour
 
 
                 //if accession numbers don't match, get new info
-                while (rec.AccessionNumber != accession) { //this loop is looking for the record with matching accession info
+                while (rec.AccessionNumber != accession && !"".Equals(originalDate)) { //this loop is looking for the record with matching accession info
                     //if the flag is not set, check the string value from the first record,
                     //  else get the next record
                     if (!flag) {

@@ -1,0 +1,9 @@
+namespace veldania.med.mdo.dao
+{
+	/// <summary>
+	/// A DAO that reads users.
+	/// </summary>
+	public interface IUserDao
+	{
+	}
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Collections;
+using Spring.Context;
+using veldania.med.garrolor.util;
+using veldania.med.mdo.dao.vista;
+using veldania.med.mdo.dao.vista.fhie;
+using veldania.med.mdo.parsing;
+using veldania.med.mdo.parsing.format;
+
+namespace veldania.med.mdo.dao
+{
+	/// <summary>
+	/// The program's wiring, in place of its Spring configuration: which class, with which settings, stands behind
+	/// each name DefaultDaoFactory asks the application context for. Every DAO is made new on each request.
+	/// </summary>
+	public class DaoWiring
+	{
+		/// <param name="siteTableDao">the site table of the DAOs</param>
+		/// <param name="securityPhrase">the phrase a visitor's sign-on at a VistA site carries</param>
+		public static StaticApplicationContext create(ISiteTableDao siteTableDao, string securityPhrase)
+		{
+			StaticApplicationContext context = new StaticApplicationContext();
+			USNationalIdFormat nationalIds = new USNationalIdFormat();
+			VistaDaoContext vista = new VistaDaoContext();
+			setup(vista, siteTableDao, nationalIds);
+			vista.ParserMap = new Hashtable { { "vista.otherMedication", otherMedicationParser() } };
+			VistaDaoContext fhie = new VistaDaoContext("FHIE");
+			setup(fhie, siteTableDao, nationalIds);
+			fhie.ParserMap = fhieParsers();
+			context.RegisterPrototype("protocol_VISTA", () => {
+				VistaDataSourceDAO dao = new VistaDataSourceDAO();
+				dao.DaoContext = vista;
+				dao.VistaConnection = vistaConnection(securityPhrase, nationalIds);
+				return dao;
+			});
+			context.RegisterPrototype("protocol_FHIE", () => {
+				FhieSessionDataSourceDao dao = new FhieSessionDataSourceDao();
+				dao.DaoContext = fhie;
+				dao.VistaConnection = vistaConnection(securityPhrase, nationalIds);
+				return dao;
+			});
+			return context;
+		}
+
+		protected static void setup(DaoContext daoContext, ISiteTableDao siteTableDao, USNationalIdFormat nationalIds)
+		{
+			daoContext.SiteTableDao = siteTableDao;
+			daoContext.NationalIdValidator = nationalIds;
+			daoContext.NationalIdFormat = nationalIds;
+		}
+
+		protected static IVistaConnection vistaConnection(string securityPhrase, INationalIdValidator validator)
+		{
+			VistaConnection2 connection = new VistaConnection2();
+			connection.SecurityPhrase = securityPhrase;
+			connection.NationalIdValidator = validator;
+			return connection;
+		}
+
+		/// <summary>The parsers of FHIE's numbered report text (N^value lines), each by the line its properties come from.</summary>
+		protected static IDictionary fhieParsers()
+		{
+			ObservationSetParser vitals = new ObservationSetParser();
+			vitals.ParseProperties = properties("facility", "timestamp", VitalHelper.TEMPERATURE, VitalHelper.PULSE,
+				VitalHelper.RESPIRATION, VitalHelper.BLOOD_PRESSURE, VitalHelper.WEIGHT, "units");
+			vitals.InputNamePropertyMap = new Hashtable { { "t", VitalHelper.TEMPERATURE }, { "w", VitalHelper.WEIGHT } };
+			vitals.DataChunker = chunker(8);
+			return new Hashtable {
+				{ "fhie.allergies", listParser(typeof(AllergyRpt), "Facility", "Timestamp", "Reactants", "Type", "ObservationType", "Id") },
+				{ "fhie.consults", listParser(typeof(Consult), "Facility", "RequestDate", "ConsultService", "Status", "ProcedureType", "Text") },
+				{ "fhie.cytology", listParser(typeof(Cytology), "Facility", "CollectionDate", "Specimen", "AccessionNumber", "Diagnosis") },
+				{ "fhie.familyHistory", listParser(typeof(FamilyHistory), "Facility", "DateEntered", "Problem", "Relationship", "Text") },
+				{ "fhie.otherHistory", listParser(typeof(OtherHistory), "Facility", "DateEntered", "Finding", "Encounter", "Text") },
+				{ "fhie.socialHistory", listParser(typeof(SocialHistory), "Facility", "DateEntered", "Finding", "Text") },
+				{ "fhie.questionnaires", listParser(typeof(Questionnaire), "Facility", "DateEntered", "Title", "Text") },
+				{ "fhie.progressNotes", listParser(typeof(ProgressNote), "Facility", "Timestamp", "Title", "Id", "Text") },
+				{ "fhie.vitals", vitals },
+				{ "fhie.otherMedication", otherMedicationParser() }
+			};
+		}
+
+		protected static IFormat otherMedicationParser()
+		{
+			return listParser(typeof(OtherMedication), "Facility", "StartDate", "Name", "Status", "DoseRouteSchedule", "DocumentedBy");
+		}
+
+		/// <summary>A parser making one object of the type per record; line N sets the N-th property, read as a
+		/// date when its name holds "Date" or is "Timestamp".</summary>
+		protected static IFormat listParser(Type type, params string[] names)
+		{
+			DefaultListParser parser = new DefaultListParser();
+			parser.TargetType = type;
+			parser.ParseProperties = properties(names);
+			parser.DataChunker = chunker(names.Length);
+			return parser;
+		}
+
+		protected static IParseProperty[] properties(params string[] names)
+		{
+			MdoDateFormatter dates = new MdoDateFormatter();
+			dates.VistaDateTolerant = true;
+			IParseProperty[] result = new IParseProperty[names.Length];
+			for (int i = 0; i < names.Length; i++)
+			{
+				ParseProperty property = new ParseProperty();
+				property.PropertyName = names[i];
+				property.Format = names[i].Contains("Date") || names[i].ToLower() == "timestamp" ? dates : null;
+				result[i] = property;
+			}
+			return result;
+		}
+
+		protected static IDataChunker chunker(int lines)
+		{
+			ILineChunker[] chunkers = new ILineChunker[lines];
+			for (int i = 0; i < lines; i++)
+			{
+				chunkers[i] = new NumberedSingleItemChunker();
+			}
+			return new NumberedFlatDataChunker(chunkers, "^");
+		}
+	}
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using StandIns;
+using veldania.med.garrolor;
+using veldania.med.garrolor.security;
+using veldania.med.mdo;
+using veldania.med.mdo.dao;
+using veldania.med.mdo.person;
+using veldania.med.mdo.site;
+
+namespace Backend.Tests.Support
+{
+	/// <summary>
+	/// VistA broker stand-ins for sites of the shipped site list, with the site table pointed at them and the
+	/// program's wiring behind a DefaultDaoFactory.
+	/// </summary>
+	public class Sites : IDisposable
+	{
+		public const string PHRASE = "VISTAWEB STAND-IN PHRASE";
+		public const string ICN = "1012345678V123456";
+		public readonly SiteTableDao SiteTableDao = new SiteTableDao();
+		public readonly DefaultDaoFactory Factory = new DefaultDaoFactory();
+		private readonly List<VistaBrokerStandIn> brokers = new List<VistaBrokerStandIn>();
+
+		public Sites(params string[] siteIds)
+		{
+			foreach (string id in siteIds)
+			{
+				VistaBrokerStandIn broker = new VistaBrokerStandIn(id, 0);
+				brokers.Add(broker);
+				((DataSource)this[id].HIS).Port = broker.Port;
+			}
+			Factory.ApplicationContext = DaoWiring.create(SiteTableDao, PHRASE);
+		}
+
+		public ISite this[string siteId]
+		{
+			get { return SiteTableDao.getSiteTable().getSite(siteId); }
+		}
+
+		/// <summary>A user of the site with a national id and an HTTP session, as a visitor signs on elsewhere.</summary>
+		public IUser visitor(string siteId, string nationalId)
+		{
+			IUser user = UserFactory.createUser(this[siteId]);
+			user.NationalId = new DefaultNationalId(nationalId);
+			user.Subject.addPrincipal(new DefaultPrincipal(Constants.SESSION_ID, "session-" + Guid.NewGuid().ToString("N")));
+			return user;
+		}
+
+		public static Patient patient()
+		{
+			Patient patient = new Patient();
+			patient.Id = ICN;
+			return patient;
+		}
+
+		public void Dispose()
+		{
+			brokers.ForEach(b => b.Dispose());
+		}
+	}
+}
