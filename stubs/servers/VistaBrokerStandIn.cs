@@ -256,7 +256,9 @@ namespace StandIns
 					user[1] = change[1];
 					return "0";
 				case "XWB CREATE CONTEXT":
-					return user == null ? "The context '" + decrypt(p[0]) + "' needs a signed-on user." : "1";
+					string context = decrypt(p[0]);
+					return user == null ? "The context '" + context + "' needs a signed-on user."
+						: context == "OR CPRS GUI CHART" ? "1" : "The context '" + context + "' is not assigned to the user.";
 				case "ORWU USERINFO":
 					return user == null ? "" : user[2];
 				case "XWB GET VARIABLE VALUE":

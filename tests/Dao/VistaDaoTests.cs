@@ -6,6 +6,7 @@ using veldania.med.mdo.dao;
 using veldania.med.mdo.dao.vista;
 using veldania.med.mdo.dates;
 using veldania.med.mdo.person;
+using veldania.med.mdo.site;
 using Xunit;
 
 namespace Backend.Tests.Dao
@@ -49,6 +50,8 @@ namespace Backend.Tests.Dao
 				Assert.Equal("60001", ((IDuzUser)dao).Duz);
 				dao.disconnect();
 				Assert.Throws<InvalidNationalIdException>(() => sites.Factory.getPatientDataDao(sites.visitor("500", "6660012"), sites["506"], Sites.patient()));
+				((DataSource)sites["506"].HIS).Permission = "XYZ MENU";
+				Assert.Throws<RemoteLoginFailedException>(() => sites.Factory.getPatientDataDao(sites.visitor("500", "666001234"), sites["506"], Sites.patient()));
 			}
 		}
 

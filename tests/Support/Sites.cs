@@ -11,8 +11,8 @@ using veldania.med.mdo.site;
 namespace Backend.Tests.Support
 {
 	/// <summary>
-	/// VistA broker stand-ins for sites of the shipped site list, with the site table pointed at them and the
-	/// program's wiring behind a DefaultDaoFactory.
+	/// VistA broker stand-ins for sites of the shipped site list, with the site table pointed at them (the other sites
+	/// at closed ports) and the program's wiring behind a DefaultDaoFactory.
 	/// </summary>
 	public class Sites : IDisposable
 	{
@@ -24,6 +24,10 @@ namespace Backend.Tests.Support
 
 		public Sites(params string[] siteIds)
 		{
+			foreach (IRegion region in SiteTableDao.getSiteTable().Regions)
+			{
+				Array.ForEach(region.Sites, site => ((DataSource)site.HIS).Port = StandInServer.freePort());
+			}
 			foreach (string id in siteIds)
 			{
 				VistaBrokerStandIn broker = new VistaBrokerStandIn(id, 0);

@@ -265,7 +265,11 @@ namespace veldania.med.mdo.dao.vista
 			visitorLogin(user);
 
 			//Authorize user to call vista server with defined context
-			authorize(context);
+			string authorized = authorize(context);
+			if (!"1".Equals(authorized))
+			{
+				throw new RemoteLoginFailedException("context '" + context + "' not authorized for:" + getHostDetails() + " message='" + replaceReturnsWithPipes(authorized) + "'");
+			}
 			if (callLogging)
 			{
 				debug("cprsSetup done for user=" + user);

@@ -6,6 +6,7 @@ using veldania.med.mdo.dao.vista;
 using veldania.med.mdo.dao.vista.fhie;
 using veldania.med.mdo.parsing;
 using veldania.med.mdo.parsing.format;
+using veldania.med.mdo.parsing.transform;
 
 namespace veldania.med.mdo.dao
 {
@@ -27,10 +28,12 @@ namespace veldania.med.mdo.dao
 			VistaDaoContext fhie = new VistaDaoContext("FHIE");
 			setup(fhie, siteTableDao, nationalIds);
 			fhie.ParserMap = fhieParsers();
+			context.RegisterObject("treatingListAssembler", testSitesIgnored(siteTableDao));
 			context.RegisterPrototype("protocol_VISTA", () => {
 				VistaDataSourceDAO dao = new VistaDataSourceDAO();
 				dao.DaoContext = vista;
 				dao.VistaConnection = vistaConnection(securityPhrase, nationalIds);
+				dao.TreatingListAssembler = (ITreatingListAssembler)context.GetObject("treatingListAssembler");
 				return dao;
 			});
 			context.RegisterPrototype("protocol_FHIE", () => {
@@ -39,7 +42,29 @@ namespace veldania.med.mdo.dao
 				dao.VistaConnection = vistaConnection(securityPhrase, nationalIds);
 				return dao;
 			});
+			context.RegisterPrototype("protocol_multiSite", () => {
+				MultiSiteDao dao = new MultiSiteDao();
+				dao.SiteTableDao = siteTableDao;
+				dao.TransformerFilterMap = transforms();
+				return dao;
+			});
 			return context;
+		}
+
+		/// <summary>The treating sites a patient's record is gathered from leave out the site table's test systems.</summary>
+		protected static ITreatingListAssembler testSitesIgnored(ISiteTableDao siteTableDao)
+		{
+			IgnoringTreatingListAssembler assembler = new IgnoringTreatingListAssembler();
+			assembler.SiteIdsToIgnore = siteTableDao.getSiteTable().TestSiteIds ?? new string[0];
+			return assembler;
+		}
+
+		/// <summary>The filters run over a domain's records from all sites, by domain.</summary>
+		protected static IDictionary transforms()
+		{
+			InvalidNkaFilter nka = new InvalidNkaFilter();
+			nka.NkaNames = "no known allergies,nka";
+			return new Hashtable { { "AllergyRptMDOs", new ArrayList { nka } } };
 		}
 
 		protected static void setup(DaoContext daoContext, ISiteTableDao siteTableDao, USNationalIdFormat nationalIds)

@@ -44,7 +44,7 @@ namespace veldania.med.mdo.dao
                         return true;
                     }
                 }
-                else if (siteId.ToLower().Equals(_siteIds[k]))
+                else if (siteId.ToLower().Equals(_siteIds[k].ToLower()))
                 {
                     return true;
                 }

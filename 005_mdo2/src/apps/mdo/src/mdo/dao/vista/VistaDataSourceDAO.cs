@@ -103,7 +103,8 @@ public class VistaDataSourceDAO : AbstractVistaDataSourceDao, ILoginDao, IPatien
             return ParseHelper.toPatients(call("ORWPT LIST ALL", target, "1"), getVistaDaoContext().PersonNameFormat, _daoContext.NationalIdFormat);
         }
 
-        /// <summary>The patient of the given DFN (ORWPT SELECT), identified by the ICN when the site knows it.</summary>
+        /// <summary>The patient of the given DFN (ORWPT SELECT), identified by the ICN when the site knows it; it
+        /// becomes this DAO's patient, as the home site's DAO of a multi-site DAO.</summary>
         public override IPatient selectPatient(string id) {
             string[] pieces = StringUtils.split(call("ORWPT SELECT", id), "^");
             if (pieces.Length < 4 || "".Equals(pieces[0])) {
@@ -114,6 +115,7 @@ public class VistaDataSourceDAO : AbstractVistaDataSourceDao, ILoginDao, IPatien
                 getVistaDaoContext().PersonNameFormat, _daoContext.NationalIdFormat)[0];
             patient.Gender = pieces[1];
             patient.addSiteId(Site.Id, id);
+            setLocalPatientId(id);
             return patient;
         }
 

@@ -39,7 +39,7 @@ namespace veldania.med.mdo.parsing.transform
 				IAllergyRpt allergyRpt;
 				for (index = 0; index < objects.Count; index++)
 				{
-					allergyRpt = (IAllergyRpt) objects[index];
+					allergyRpt = objects[index] as IAllergyRpt;
 					if (allergyRpt != null && allergyRpt.Facility != null)
 					{
 						if (allergyRpt.Reactants != null && nkaNames.IndexOf((System.String) allergyRpt.Reactants.ToLower()) > - 1)

@@ -1,0 +1,10 @@
+namespace veldania.med.mdo.dao.cds
+{
+	/// <summary>
+	/// A CDS DAO: it names institutions through an institution DAO of another source.
+	/// </summary>
+	public interface IBaseCdsDao
+	{
+		IInstitutionRefDao InstitutionRefDao { set; }
+	}
+}
