@@ -17,7 +17,7 @@ namespace Backend.Tests.Domain
 		public void SiteListBuildsRegionsSitesSubSitesAndSubsets()
 		{
 			ISiteTable table = new SiteTableDao().getSiteTable();
-			Assert.Equal(new[] { "2", "11", "99" }, ids(table.Regions));
+			Assert.Equal(new[] { "2", "11", "99", "100" }, ids(table.Regions));
 			ISite albany = table.getSite("500");
 			Assert.Same(albany, table.getSite("500GA"));
 			Assert.Equal("SCHENECTADY CBOC", albany.SubSites[0].Name);
@@ -28,7 +28,7 @@ namespace Backend.Tests.Domain
 
 			Assert.Equal(new[] { "2", "99" }, ids(table.subsetBySite(new[] { "200", "500GA", "nowhere" }).Regions));
 			Assert.Null(table.subsetByRegion(new[] { "11" }).getSite("500"));
-			Assert.Equal(new[] { "11" }, ids(table.subsetSansRegions(new[] { "2", "99" }).Regions));
+			Assert.Equal(new[] { "11" }, ids(table.subsetSansRegions(new[] { "2", "99", "100" }).Regions));
 
 			AllergyRpt row = new AllergyRpt();
 			row.SiteId = "506";

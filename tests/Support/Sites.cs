@@ -11,8 +11,8 @@ using veldania.med.mdo.site;
 namespace Backend.Tests.Support
 {
 	/// <summary>
-	/// VistA broker stand-ins for sites of the shipped site list, with the site table pointed at them (the other sites
-	/// at closed ports) and the program's wiring behind a DefaultDaoFactory.
+	/// VistA broker stand-ins (the NHIN gateway stand-in for site NHIN) for sites of the shipped site list, with the
+	/// site table pointed at them (the other sites at closed ports) and the program's wiring behind a DefaultDaoFactory.
 	/// </summary>
 	public class Sites : IDisposable
 	{
@@ -20,7 +20,7 @@ namespace Backend.Tests.Support
 		public const string ICN = "1012345678V123456";
 		public readonly SiteTableDao SiteTableDao = new SiteTableDao();
 		public readonly DefaultDaoFactory Factory = new DefaultDaoFactory();
-		private readonly List<VistaBrokerStandIn> brokers = new List<VistaBrokerStandIn>();
+		private readonly List<IDisposable> servers = new List<IDisposable>();
 
 		public Sites(params string[] siteIds)
 		{
@@ -30,8 +30,15 @@ namespace Backend.Tests.Support
 			}
 			foreach (string id in siteIds)
 			{
+				if (id == "NHIN")
+				{
+					NhinGatewayStandIn gateway = new NhinGatewayStandIn(0);
+					servers.Add(gateway);
+					((DataSource)this[id].HIS).Source = gateway.Url;
+					continue;
+				}
 				VistaBrokerStandIn broker = new VistaBrokerStandIn(id, 0);
-				brokers.Add(broker);
+				servers.Add(broker);
 				((DataSource)this[id].HIS).Port = broker.Port;
 			}
 			Factory.ApplicationContext = DaoWiring.create(SiteTableDao, PHRASE);
@@ -60,7 +67,7 @@ namespace Backend.Tests.Support
 
 		public void Dispose()
 		{
-			brokers.ForEach(b => b.Dispose());
+			servers.ForEach(s => s.Dispose());
 		}
 	}
 }

@@ -7,9 +7,6 @@ namespace veldania.med.mdo.dao.nhin.retrieve {
     using System.Diagnostics;
     using System.Text.RegularExpressions;
 
-    using veldania.med.garrolor.dao;
-    using veldania.med.garrolor.dao.tactics;
-    using veldania.med.garrolor.net;
     using veldania.med.garrolor.security;
     using veldania.med.garrolor.util.metrics;
     using veldania.med.mdo.dao.nhin.common;

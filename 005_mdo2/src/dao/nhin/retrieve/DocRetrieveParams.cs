@@ -1,7 +1,6 @@
 using System.Text;
 using System.Text.RegularExpressions;
 
-using veldania.med.garrolor.dao;
 
 namespace veldania.med.mdo.dao.nhin.retrieve {
 

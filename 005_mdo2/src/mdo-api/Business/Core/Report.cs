@@ -11,7 +11,7 @@ namespace veldania.med.mdo
     /// It is not inconceivable that it should be refactored at a deeper level..just not yet.
     /// </summary>
     [Serializable]
-    public class Report : AbstractMetaClinData, IReport
+    public class Report : AbstractMetaClinData, IReport, IIdentifiableMutable, IAltSiteIdAware
     {
         /// <summary>
         /// Determines whether this is an addendum.

@@ -1,7 +1,13 @@
 using System;
 using System.Collections;
+using System.Text;
+using System.Xml.Xsl;
 using Spring.Context;
 using veldania.med.garrolor.util;
+using veldania.med.garrolor.xml;
+using veldania.med.mdo.dao.nhin;
+using veldania.med.mdo.dao.nhin.query;
+using veldania.med.mdo.dao.nhin.retrieve;
 using veldania.med.mdo.dao.vista;
 using veldania.med.mdo.dao.vista.fhie;
 using veldania.med.mdo.parsing;
@@ -16,6 +22,9 @@ namespace veldania.med.mdo.dao
 	/// </summary>
 	public class DaoWiring
 	{
+		/// <summary>The home community this organization's NHIN requests name.</summary>
+		public const string NHIN_COMMUNITY = "2.16.840.1.113883.4.349";
+
 		/// <param name="siteTableDao">the site table of the DAOs</param>
 		/// <param name="securityPhrase">the phrase a visitor's sign-on at a VistA site carries</param>
 		public static StaticApplicationContext create(ISiteTableDao siteTableDao, string securityPhrase)
@@ -48,7 +57,65 @@ namespace veldania.med.mdo.dao
 				dao.TransformerFilterMap = transforms();
 				return dao;
 			});
+			registerNhin(context);
 			return context;
+		}
+
+		/// <summary>The NHIN DAO and, before it (it is one too), the document query and retrieve it finds by type.</summary>
+		protected static void registerNhin(StaticApplicationContext context)
+		{
+			CommonStringsBuilder strings = new CommonStringsBuilder();
+			context.RegisterPrototype("nhinDocQuery", () => {
+				DocQueryParams documents = new DocQueryParams();
+				documents.CommunityId = NHIN_COMMUNITY;
+				documents.DocumentCodes = new IDocumentCode[] { new DocumentCode("34133-9", "2.16.840.1.113883.6.1") };
+				DocQuery query = new DocQuery();
+				query.CommonStringsBuilder = strings;
+				query.ReportQueryParamsMap = new Hashtable { { "NwhinReports", documents } };
+				return query;
+			});
+			context.RegisterPrototype("nhinDocRetrieve", () => {
+				DocRetrieveParams retrieveParams = new DocRetrieveParams();
+				retrieveParams.CommunityId = NHIN_COMMUNITY;
+				retrieveParams.ResultEncoding = Encoding.UTF8;
+				DocRetrieve retrieve = new DocRetrieve();
+				retrieve.CommonStringsBuilder = strings;
+				retrieve.Params = retrieveParams;
+				return retrieve;
+			});
+			NhinToMdoFactory documentRows = new NhinToMdoFactory();
+			documentRows.InstanceFactory = instances(typeof(Report));
+			documentRows.CreationTimePropertyNames = "Timestamp";
+			documentRows.NamePropertyNames = "Title";
+			NhinDaoParams domains = new NhinDaoParams();
+			domains.QueryTypeParamDictionary = new Hashtable {
+				{ AbstractDataSourceDao.ALLERGIES, new QueryTypeParams(cdaParser("nhin/cda2allergies.xsl", "Timestamp"), instances(typeof(AllergyRpt))) } };
+			IFormat c62 = cdaParser("nhin/cda2c62.xsl", "DocTimeStamp");
+			context.RegisterPrototype("protocol_NHIN", () => {
+				NhinReportDao dao = new NhinReportDao();
+				dao.FactoryMap = new Hashtable { { "NwhinReports", documentRows } };
+				dao.NhinDaoParams = domains;
+				dao.C62Format = c62;
+				return dao;
+			});
+		}
+
+		protected static IFactory instances(Type type)
+		{
+			InstanceFactory factory = new InstanceFactory();
+			factory.InstanceType = type;
+			return factory;
+		}
+
+		/// <summary>A parser of CDA documents through the XSLT, reading the named property as a date.</summary>
+		protected static IFormat cdaParser(string xslFile, string dateProperty)
+		{
+			XslCompiledTransformFactory xslt = new XslCompiledTransformFactory();
+			xslt.FileInfo = xslFile;
+			XmlParser parser = new XmlParser();
+			parser.xslCompiledTransform = (XslCompiledTransform)xslt.GetObject();
+			parser.addParseProperty(dateProperty, new MdoDateFormatter());
+			return parser;
 		}
 
 		/// <summary>The treating sites a patient's record is gathered from leave out the site table's test systems.</summary>

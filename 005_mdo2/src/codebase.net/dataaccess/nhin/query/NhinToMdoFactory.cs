@@ -219,7 +219,10 @@ namespace veldania.med.mdo.dao.nhin.query
 
 			foreach (String propName in propertyNames)
 			{
-				objectWrapper.setProperty(propName, item);
+				if (objectWrapper.isWritableProperty(propName))
+				{
+					objectWrapper.setProperty(propName, item);
+				}
 			}
 		}
 

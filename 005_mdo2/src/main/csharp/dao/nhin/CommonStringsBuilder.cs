@@ -1,7 +1,6 @@
 using System;
 using veldania.med.mdo.dao;
-using veldania.med.mdo.mapping.vistaweb;
-using veldania.med.mdo.model;
+using veldania.med.mdo.dao.nhin.common;
 using veldania.med.mdo.person;
 using veldania.med.mdo.site;
 

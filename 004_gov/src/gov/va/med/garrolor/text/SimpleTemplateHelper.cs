@@ -31,7 +31,7 @@ namespace veldania.med.garrolor.text
 	 	this.FormatDictionary = classFormatDictionary;
 	 }
 	 
-	 public virtual string getString(string template, object[] items)
+	 public virtual string getString(string template, params object[] items)
 	 {
 	 	if (template == null)
 	 	{

@@ -8,10 +8,18 @@ namespace veldania.med.mdo.person
 	/// </summary>
 	public class UserUtils
 	{
+		public const string ENTRY = "entry";
+
 		/// <summary>The value of the user's principal named "sessionId", or null.</summary>
 		public static string getSessionIdFromPrincipal(IUser user)
 		{
 			return getPrincipalValue(user.Subject, Constants.SESSION_ID);
+		}
+
+		/// <summary>The value of the subject's principal named "entry": the page the user came in through, or null.</summary>
+		public static string getEntryString(ISubject subject)
+		{
+			return getPrincipalValue(subject, ENTRY);
 		}
 
 		protected static string getPrincipalValue(ISubject subject, string name)

@@ -7,6 +7,6 @@ namespace veldania.med.garrolor.text
 	/// </summary>
     public interface ISimpleTemplateHelper
     {
-		string getString(string template, object[] items);
+		string getString(string template, params object[] items);
 	}
 }

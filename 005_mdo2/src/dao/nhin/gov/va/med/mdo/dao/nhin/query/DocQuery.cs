@@ -9,6 +9,7 @@ using veldania.med.garrolor.security;
 using veldania.med.garrolor.util;
 using veldania.med.garrolor.util.collections;
 using veldania.med.garrolor.util.metrics;
+using veldania.med.mdo.dao.nhin.common;
 using veldania.med.mdo.dates;
 using veldania.med.garrolor.text;
 using veldania.med.mdo.parsing.format;
@@ -279,7 +280,7 @@ namespace veldania.med.mdo.dao.nhin.query
 
         protected virtual string getReportId(ExtrinsicObjectType exOb, IDocQueryParams _params)
         {
-            return _params.ReportIdTemplateHelper.getString(_params.ReportIdTemplate, getCommunityId(exOb), getRepositoryId(exOb), getDocId(exOb));                                  
+            return _params.ReportIdTemplateHelper.getString(_params.ReportIdTemplate, getRepositoryId(exOb), getCommunityId(exOb), getDocId(exOb));                                  
         }
 
         protected virtual string getDocId(ExtrinsicObjectType exOb)

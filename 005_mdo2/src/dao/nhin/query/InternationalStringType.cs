@@ -1,0 +1,23 @@
+namespace veldania.med.mdo.dao.nhin.query {
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:oasis:names:tc:ebxml-regrep:xsd:rim:3.0")]
+    public class InternationalStringType {
+        
+        private LocalizedStringType[] localizedStringField;
+        
+        [System.Xml.Serialization.XmlElementAttribute("LocalizedString")]
+        public LocalizedStringType[] LocalizedString {
+            get {
+                return this.localizedStringField;
+            }
+            set {
+                this.localizedStringField = value;
+            }
+        }
+    }
+}
