@@ -14,7 +14,8 @@ namespace Example
 	/// <summary>
 	/// The start of the back end: a user signs on at the home VistA site, looks up a patient and reads the patient's
 	/// record from every site that treated the patient. The VistA brokers of sites 500 and 506 are stand-ins on the
-	/// ports of the site list; the DoD site 200 is not started, so it is reported as a site that failed.
+	/// ports of the site list; the DoD site 200 is not started, so it is reported as a site that failed, and so is CDS,
+	/// whose naming directory (caipConfig.xml) is not started either.
 	/// </summary>
 	public class Program
 	{

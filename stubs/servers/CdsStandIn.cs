@@ -1,7 +1,8 @@
 // Stand-in for the CDS (Clinical Data Service) web service on 127.0.0.1, as the CAIP delegate replacement in
 // stubs/lib/cds calls it: GET .../isAlive answers "true"; POST .../readClinicalData (form: templateId, filterRequest,
 // filterId, requestId) answers the VHIM XML of its data file data/cds/<templateId>.xml, keeping only the records
-// of the patient named in the filter request (its patientId element). An unknown template or patient is answered
+// of the patient named in the filter request (its patientId element), and of the record it names (its
+// recordIdentifier element, matching a record's id) if any. An unknown template or patient is answered
 // with an errorSection, as the service reports its errors.
 using System;
 using System.Collections.Specialized;
@@ -44,12 +45,15 @@ namespace StandIns
 			string patient = patientNode == null ? "" : patientNode.InnerText.Trim();
 			XmlDocument data = new XmlDocument();
 			data.Load(file);
-			XmlNodeList records = data.DocumentElement.SelectNodes("*[@patient='" + patient.Replace("'", "") + "']");
+			XmlNode recordNode = filter.SelectSingleNode("//recordIdentifier");
+			string wanted = "@patient='" + patient.Replace("'", "") + "'"
+				+ (recordNode == null ? "" : " and @id='" + recordNode.InnerText.Trim().Replace("'", "") + "'");
+			XmlNodeList records = data.DocumentElement.SelectNodes("*[" + wanted + "]");
 			if (records.Count < 1)
 			{
 				return "<errorSection>no clinical data for patient " + patient + "</errorSection>";
 			}
-			foreach (XmlNode other in data.DocumentElement.SelectNodes("*[not(@patient='" + patient.Replace("'", "") + "')]"))
+			foreach (XmlNode other in data.DocumentElement.SelectNodes("*[not(" + wanted + ")]"))
 			{
 				data.DocumentElement.RemoveChild(other);
 			}

@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Backend.Tests.Dao
 {
+	[Collection("caip")]
 	public class MultiSiteTests
 	{
 		static readonly ITimeInterval WINDOW = new TimeInterval(new MdoDate("20000101"), new MdoDate("20051231.235959"));
@@ -35,7 +36,7 @@ namespace Backend.Tests.Dao
 		[Fact]
 		public void FactoryHandsOutAFreshSetUpDaoOnEveryCall()
 		{
-			using (Sites sites = new Sites("500"))
+			using (Sites sites = new Sites("500", "CDS"))
 			{
 				IUser user = sites.visitor("500", "666001234");
 				IPatientDataSourceDao first = sites.Factory.getPatientDataDao(user, sites["500"], Sites.patient());
@@ -51,7 +52,7 @@ namespace Backend.Tests.Dao
 				sites.Factory.IsUseThreadpool = true;
 				IMultiSiteDAO multi = sites.Factory.getMultiSiteDao(user, home, patient);
 				waitFor(multi.isDaoSetupDone);
-				Assert.Equal(1, multi.DaoCount);
+				Assert.Equal(2, multi.DaoCount);
 				string[] failed = Array.ConvertAll(multi.ExceptionSites, s => s.Site.Id);
 				Array.Sort(failed);
 				Assert.Equal(new[] { "200", "506" }, failed);
@@ -114,19 +115,19 @@ namespace Backend.Tests.Dao
 		[Fact]
 		public void RecordsAreGatheredFromTheTreatingSitesAndAFailingSiteIsReported()
 		{
-			using (Sites sites = new Sites("500", "506"))
+			using (Sites sites = new Sites("500", "506", "CDS"))
 			{
 				IUser user = sites.visitor("500", "666001234");
 				IPatient patient;
 				IPatientLookupDao home = lookup(sites, user, out patient);
 				IMultiSiteDAO multi = sites.Factory.getMultiSiteDao(user, home, patient);
-				Assert.Equal("ALBANY (500), ANN ARBOR (506)", multi.getSiteList());
+				Assert.Equal("ALBANY (500), ANN ARBOR (506), CDS (CDS)", multi.getSiteList());
 				IExceptionSite dod = Assert.Single(multi.ExceptionSites);
 				Assert.Equal("200", dod.Site.Id);
 				Assert.Equal("20030615", dod.LastSeenDate.Date);
 
 				multi.setAllergyRpts(patient, WINDOW);
-				Assert.Equal(new[] { "PENICILLIN", "LATEX", "ASPIRIN" }, reactants(patient.AllergyRpts));
+				Assert.Equal(new[] { "PENICILLIN", "LATEX", "ASPIRIN", "PEANUTS" }, reactants(patient.AllergyRpts));
 				IAllergyRpt penicillin = (IAllergyRpt)patient.AllergyRpts[0];
 				((IPatientDetailDao)multi).setAllergyDetailText(penicillin);
 				Assert.Contains("HIVES", penicillin.Text);
@@ -138,8 +139,9 @@ namespace Backend.Tests.Dao
 
 				multi.disconnectAll();
 				multi.setAllergyRpts(patient, WINDOW);
-				ErrorMdoRow error = (ErrorMdoRow)patient.AllergyRpts[patient.AllergyRpts.Count - 1];
+				ErrorMdoRow error = (ErrorMdoRow)patient.AllergyRpts[2];
 				Assert.Equal("506", error.SiteId);
+				Assert.Equal("PEANUTS", ((IAllergyRpt)patient.AllergyRpts[3]).Reactants);
 				((IConnectable)home).disconnect();
 			}
 		}
@@ -152,7 +154,7 @@ namespace Backend.Tests.Dao
 		[Fact]
 		public void APropertyLoadsThroughTheQueryRunnerOnTheThreadPool()
 		{
-			using (Sites sites = new Sites("500"))
+			using (Sites sites = new Sites("500", "CDS"))
 			{
 				IUser user = sites.visitor("500", "666001234");
 				IPatient patient;
@@ -163,7 +165,7 @@ namespace Backend.Tests.Dao
 				runner.ChangeListener = processor;
 				processor.addNewOperation(runner);
 				waitFor(() => !processor.isOperationRunning("q1"));
-				Assert.Equal(new[] { "PENICILLIN", "LATEX" }, reactants(patient.AllergyRpts));
+				Assert.Equal(new[] { "PENICILLIN", "LATEX", "PEANUTS" }, reactants(patient.AllergyRpts));
 
 				QueryRunner failing = new QueryRunner(new DefaultQueryParameters("q2", "ChemHem", patient, user, new PropertyParameters(WINDOW), multi));
 				failing.ChangeListener = processor;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Backend.Tests.Services;
 using StandIns;
 using veldania.med.garrolor;
 using veldania.med.garrolor.security;
@@ -11,7 +12,8 @@ using veldania.med.mdo.site;
 namespace Backend.Tests.Support
 {
 	/// <summary>
-	/// VistA broker stand-ins (the NHIN gateway stand-in for site NHIN) for sites of the shipped site list, with the
+	/// VistA broker stand-ins (for site NHIN the NHIN gateway stand-in, for CDS the naming directory and CDS stand-ins
+	/// with CAIP configured for them: only in the "caip" test collection) for sites of the shipped site list, with the
 	/// site table pointed at them (the other sites at closed ports) and the program's wiring behind a DefaultDaoFactory.
 	/// </summary>
 	public class Sites : IDisposable
@@ -30,6 +32,15 @@ namespace Backend.Tests.Support
 			}
 			foreach (string id in siteIds)
 			{
+				if (id == "CDS")
+				{
+					NamingDirectoryStandIn nds = new NamingDirectoryStandIn(0);
+					CdsStandIn cds = new CdsStandIn(0);
+					servers.Add(nds);
+					servers.Add(cds);
+					CaipTests.configure(nds, cds.BaseUrl + "cds");
+					continue;
+				}
 				if (id == "NHIN")
 				{
 					NhinGatewayStandIn gateway = new NhinGatewayStandIn(0);

@@ -39,13 +39,14 @@ namespace Spring.Context
 			{
 				if (result is IFactoryObject)
 				{
+					// as in Spring, a factory's product is handed out as the factory made it
 					IFactoryObject factoryObject = (IFactoryObject)result;
 					result = factoryObject.GetObject();
-					if (!factoryObject.IsSingleton)
+					if (factoryObject.IsSingleton)
 					{
-						return aware(result);
+						singletons[name] = result;
 					}
-					singletons[name] = result;
+					return result;
 				}
 			}
 			else

@@ -1,4 +1,5 @@
 // Replacement for the CAIP client library (veldania.med.caip.client, not served here): only the members part 002 calls.
+using System;
 using System.IO;
 using System.Xml;
 using veldania.med.caip.client.exceptions;
@@ -16,6 +17,8 @@ namespace veldania.med.caip.client.config
 	{
 		public static CaipConfigurationAcceptor doConfigureCaip(string caipConfigPath)
 		{
+			// a relative name is looked for where the application is, as on its classpath
+			caipConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, caipConfigPath);
 			if (!File.Exists(caipConfigPath))
 			{
 				throw new CaipConfigurationFileNotFoundException("CAIP configuration file " + caipConfigPath + " not found");

@@ -7,11 +7,9 @@ using log4net;
 
 using Antlr.StringTemplate;
 
-using veldania.med.garrolor.dates;
 using veldania.med.garrolor.util;
 using veldania.med.mdo.dao;
 using veldania.med.mdo.dates;
-using veldania.med.mdo.dom.source;
 using veldania.med.mdo.person;
 using veldania.med.mdo.site;
 

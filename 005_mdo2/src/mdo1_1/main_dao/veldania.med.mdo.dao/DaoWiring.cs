@@ -2,9 +2,16 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Xml.Xsl;
+using Antlr.StringTemplate;
 using Spring.Context;
+using veldania.med.cds.client;
+using veldania.med.garrolor.format;
+using veldania.med.garrolor.templates;
+using veldania.med.garrolor.text;
 using veldania.med.garrolor.util;
 using veldania.med.garrolor.xml;
+using veldania.med.mdo.dao.cds;
+using veldania.med.mdo.dao.cds.vhim21;
 using veldania.med.mdo.dao.nhin;
 using veldania.med.mdo.dao.nhin.query;
 using veldania.med.mdo.dao.nhin.retrieve;
@@ -58,7 +65,62 @@ namespace veldania.med.mdo.dao
 				return dao;
 			});
 			registerNhin(context);
+			registerCds(context);
 			return context;
+		}
+
+		/// <summary>The CDS DAO, reading through the CDS service that CAIP's business delegate reaches (the delegate
+		/// is asked for on each DAO, so the naming directory is asked only then), its records changed by the
+		/// Evaluator's transforms; errors from the service become error rows.</summary>
+		protected static void registerCds(StaticApplicationContext context)
+		{
+			StringTemplateFactory filterTemplates = new StringTemplateFactory();
+			filterTemplates.GroupFileName = "cds/cdsFilters.stg";
+			StringTemplateGroup filters = (StringTemplateGroup)filterTemplates.GetObject();
+			IFormat rows = vhimParser();
+			Xml2TextFormat rxDetail = new Xml2TextFormat();
+			rxDetail.XslCompiledTransform = xslt("cds/vhim2rxdetail.xsl");
+			rxDetail.TextOutput = true;
+			Evaluator evaluator = new Evaluator();
+			evaluator.XpathTransformTable = new Hashtable { { "/clinicalData/prescription",
+				new ArrayList { new RefillsRemainingTransform(), new CostFillTransform(), new VerifiedTransform() } } };
+			context.RegisterObject("clinicalDataService", new ClinicalDataServiceInterfaceFactory());
+			context.RegisterPrototype("protocol_CDS", () => {
+				VhimReader reader = new VhimReader();
+				reader.ClinicalDataServiceInterface = (ClinicalDataServiceInterface)context.GetObject("clinicalDataService");
+				reader.Evaluator = evaluator;
+				reader.TemplateHelper = new SimpleTemplateHelper();
+				reader.ErrorMessage = "<errorSection>{0}: {1}</errorSection>";
+				CdsDaoContext cds = new CdsDaoContext();
+				cds.IsErrorTolerant = false;
+				cds.FilterTemplateGroup = filters;
+				cds.AllergyParams = new VhimHandlingParameters(AbstractDataSourceDao.ALLERGIES, "AllergyRead", rows);
+				cds.RxopParams = new VhimHandlingParameters("rxop", "PharmacyRead", rows);
+				cds.RxopDetailParams = new VhimHandlingParameters("rxopDetail", "PharmacyRead", rxDetail);
+				cds.VitalParams = new VhimHandlingParameters("vitals", "VitalsRead", rows);
+				cds.VhimReader = reader;
+				Cds2DataSourceDao dao = new Cds2DataSourceDao();
+				dao.DaoContext = cds;
+				return dao;
+			});
+		}
+
+		/// <summary>VHIM allergy, prescription and vital sign records as rows.</summary>
+		protected static IFormat vhimParser()
+		{
+			XmlParser parser = new XmlParser();
+			parser.xslCompiledTransform = xslt("cds/vhim2mdo.xsl");
+			parser.addParseProperty("Timestamp", new MdoDateFormatter());
+			parser.addParseProperty("Cost", new DoubleTextFormat());
+			parser.addParseProperty("ObservationValue", new ObValueFormat());
+			return parser;
+		}
+
+		protected static XslCompiledTransform xslt(string file)
+		{
+			XslCompiledTransformFactory factory = new XslCompiledTransformFactory();
+			factory.FileInfo = file;
+			return (XslCompiledTransform)factory.GetObject();
 		}
 
 		/// <summary>The NHIN DAO and, before it (it is one too), the document query and retrieve it finds by type.</summary>
@@ -110,10 +172,8 @@ namespace veldania.med.mdo.dao
 		/// <summary>A parser of CDA documents through the XSLT, reading the named property as a date.</summary>
 		protected static IFormat cdaParser(string xslFile, string dateProperty)
 		{
-			XslCompiledTransformFactory xslt = new XslCompiledTransformFactory();
-			xslt.FileInfo = xslFile;
 			XmlParser parser = new XmlParser();
-			parser.xslCompiledTransform = (XslCompiledTransform)xslt.GetObject();
+			parser.xslCompiledTransform = xslt(xslFile);
 			parser.addParseProperty(dateProperty, new MdoDateFormatter());
 			return parser;
 		}

@@ -56,20 +56,20 @@ namespace veldania.med.mdo.dao.cds.vhim21 {
 						if ( identityNode != null ) {
 							identityValue = identityNode.InnerText;
 							if ( identityValue != null  &&  identityValue.Length > 0 ) {
-								return true;
+								return false;
 							}
 						}
 						XmlNode familyNode = practitionerNode.SelectSingleNode ( "name/family", nsManager );
 						if ( familyNode != null ) {
 							string familyValue = familyNode.InnerText;
 							if ( familyValue != null  &&  familyValue.Length > 0 ) {
-								return true;
+								return false;
 							}
 						}
 					}
 				}
 			}
-			return false;
+			return true;
 		}
 
 		protected virtual void setVerifiedToString ( XmlDocument doc, XmlNode node, string aString ) {
