@@ -12,8 +12,8 @@ using veldania.med.mdo.site;
 namespace Backend.Tests.Support
 {
 	/// <summary>
-	/// VistA broker stand-ins (for site NHIN the NHIN gateway stand-in, for CDS the naming directory and CDS stand-ins
-	/// with CAIP configured for them: only in the "caip" test collection) for sites of the shipped site list, with the
+	/// VistA broker stand-ins (for NHIN the NHIN gateway stand-in, for DAS the DAS stand-in of site 200, for CDS the
+	/// naming directory and CDS stand-ins with CAIP configured for them: only in the "caip" test collection) for sites of the shipped site list, with the
 	/// site table pointed at them (the other sites at closed ports) and the program's wiring behind a DefaultDaoFactory.
 	/// </summary>
 	public class Sites : IDisposable
@@ -39,6 +39,13 @@ namespace Backend.Tests.Support
 					servers.Add(nds);
 					servers.Add(cds);
 					CaipTests.configure(nds, cds.BaseUrl + "cds");
+					continue;
+				}
+				if (id == "DAS")
+				{
+					DasStandIn das = new DasStandIn(0);
+					servers.Add(das);
+					((DataSource)this["200"].getDataSourceByProtocol("DAS")[0]).Source = das.Url;
 					continue;
 				}
 				if (id == "NHIN")

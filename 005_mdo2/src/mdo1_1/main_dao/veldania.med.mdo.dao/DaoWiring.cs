@@ -4,6 +4,8 @@ using System.Text;
 using System.Xml.Xsl;
 using Antlr.StringTemplate;
 using Spring.Context;
+using Spring.Http;
+using Spring.Rest.Client;
 using veldania.med.cds.client;
 using veldania.med.garrolor.format;
 using veldania.med.garrolor.templates;
@@ -12,6 +14,7 @@ using veldania.med.garrolor.util;
 using veldania.med.garrolor.xml;
 using veldania.med.mdo.dao.cds;
 using veldania.med.mdo.dao.cds.vhim21;
+using veldania.med.mdo.dao.das;
 using veldania.med.mdo.dao.nhin;
 using veldania.med.mdo.dao.nhin.query;
 using veldania.med.mdo.dao.nhin.retrieve;
@@ -20,6 +23,7 @@ using veldania.med.mdo.dao.vista.fhie;
 using veldania.med.mdo.parsing;
 using veldania.med.mdo.parsing.format;
 using veldania.med.mdo.parsing.transform;
+using veldania.med.mdo.site;
 
 namespace veldania.med.mdo.dao
 {
@@ -66,7 +70,54 @@ namespace veldania.med.mdo.dao
 			});
 			registerNhin(context);
 			registerCds(context);
+			registerDas(context, siteTableDao);
 			return context;
+		}
+
+		/// <summary>The DAS DAO, a sub-DAO of the sites with a DAS data source: its "notes" domain queried at the
+		/// DAS service the site list names, with the user's headers, as XML (the notes' content as text or PDF).</summary>
+		protected static void registerDas(StaticApplicationContext context, ISiteTableDao siteTableDao)
+		{
+			DaoContext das = new DaoContext();
+			das.Protocol = "DAS";
+			das.ParserMap = new Hashtable { { "notes", cdaParser("das/das2notes.xsl", "Timestamp") } };
+			string userHeaders = "userId:X-DAS-User;userSiteId:X-DAS-Site;machineName:X-DAS-Host";
+			RestTemplate rest = new RestTemplate();
+			context.RegisterPrototype("notes", () => httpEntity("application/xml"));
+			context.RegisterPrototype(DasDataSourceDao.DEFAULT_HTTP_ENTITY, () => httpEntity("text/plain, application/pdf"));
+			context.RegisterPrototype("protocol_DAS", () => {
+				DasDataSourceDao dao = new DasDataSourceDao();
+				dao.DaoContext = das;
+				dao.RestOperations = rest;
+				dao.RestDetailClient = rest;
+				dao.DomainQueryMap = new Hashtable { { "notes", dasSource(siteTableDao) + "/notes?patientId={patientId}&from={fromDate}&to={toDate}&max={maxRecords}" } };
+				dao.DomainHeaderMap = new Hashtable { { "notes", userHeaders }, { "ProgressNotes", userHeaders } };
+				return dao;
+			});
+		}
+
+		protected static HttpEntity httpEntity(string accept)
+		{
+			HttpEntity entity = new HttpEntity();
+			entity.Headers.Add("Accept", accept);
+			return entity;
+		}
+
+		/// <summary>The address of the DAS service, as the site list's DAS data source names it.</summary>
+		protected static string dasSource(ISiteTableDao siteTableDao)
+		{
+			foreach (IRegion region in siteTableDao.getSiteTable().Regions)
+			{
+				foreach (ISite site in region.Sites)
+				{
+					IDataSource[] sources = site.getDataSourceByProtocol("DAS");
+					if (sources != null && sources.Length > 0)
+					{
+						return sources[0].Source;
+					}
+				}
+			}
+			throw new ArgumentException("no DAS data source in the site list");
 		}
 
 		/// <summary>The CDS DAO, reading through the CDS service that CAIP's business delegate reaches (the delegate

@@ -476,7 +476,7 @@ namespace veldania.med.mdo.dao.das
                 theEntity = (HttpEntity) ApplicationContext.GetObject(domainKey);
             }
 
-            if (ApplicationContext.ContainsObject(DEFAULT_HTTP_ENTITY))
+            if (theEntity == null && ApplicationContext.ContainsObject(DEFAULT_HTTP_ENTITY))
             {
                 theEntity = (HttpEntity) ApplicationContext.GetObject(
                     DEFAULT_HTTP_ENTITY);
