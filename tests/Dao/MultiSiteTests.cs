@@ -83,7 +83,7 @@ namespace Backend.Tests.Dao
 				((IConnectable)home).disconnect();
 
 				IgnoringTreatingListAssembler ignoring = new IgnoringTreatingListAssembler();
-				ignoring.SiteIdsToIgnore = new[] { "998", "@^2\\d\\d$" };
+				ignoring.SiteIdsToIgnore = new[] { "998", "@^2\\d\\d$", "500GA" };
 				Assert.Equal(new[] { "506" }, assembled(ignoring, user));
 
 				AlwaysAddingTreatingListAssembler adding = new AlwaysAddingTreatingListAssembler();
@@ -108,7 +108,7 @@ namespace Backend.Tests.Dao
 
 				AggregateTreatingListAssembler all = new AggregateTreatingListAssembler();
 				all.Assemblers = new ArrayList { adding, ignoring };
-				Assert.Equal(new[] { "506", "500GA" }, assembled(all, user));
+				Assert.Equal(new[] { "506" }, assembled(all, user));
 			}
 		}
 
