@@ -98,10 +98,9 @@ namespace StandIns
 				&& (to == null || string.CompareOrdinal(attribute(d, "serviceStopTime"), to) <= 0)))
 			{
 				answer.Append("<rim:ExtrinsicObject id='urn:uuid:" + attribute(d, "id") + "' home='" + attribute(d, "home") + "'>");
-				foreach (string time in new[] { "creationTime", "serviceStartTime", "serviceStopTime", "repositoryUniqueId" })
+				foreach (string slotName in new[] { "creationTime", "serviceStartTime", "serviceStopTime", "repositoryUniqueId" })
 				{
-					answer.Append("<rim:Slot name='" + time + "'><rim:ValueList><rim:Value>" + attribute(d, time == "repositoryUniqueId" ? "repository" : time)
-						+ "</rim:Value></rim:ValueList></rim:Slot>");
+					answer.Append("<rim:Slot name='" + slotName + "'><rim:ValueList><rim:Value>" + attribute(d, slotName) + "</rim:Value></rim:ValueList></rim:Slot>");
 				}
 				answer.Append("<rim:Name>" + localized(attribute(d, "name")) + "</rim:Name>");
 				answer.Append("<rim:Classification nodeRepresentation='" + attribute(d, "classCode") + "'><rim:Name>" + localized(attribute(d, "className"))
@@ -130,7 +129,7 @@ namespace StandIns
 			string id = wanted.SelectSingleNode("xdsb:DocumentUniqueId", ns).InnerText;
 			string repository = wanted.SelectSingleNode("xdsb:RepositoryUniqueId", ns).InnerText;
 			XmlNode document = documents.DocumentElement.SelectNodes("document").Cast<XmlNode>()
-				.FirstOrDefault(d => attribute(d, "id") == id && attribute(d, "repository") == repository);
+				.FirstOrDefault(d => attribute(d, "id") == id && attribute(d, "repositoryUniqueId") == repository);
 			StringBuilder answer = new StringBuilder("<RetrieveDocumentSetResponse xmlns='urn:ihe:iti:xds-b:2007' xmlns:rs='" + RS + "'>");
 			if (document == null)
 			{

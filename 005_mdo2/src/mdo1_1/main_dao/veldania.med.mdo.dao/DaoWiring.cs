@@ -80,7 +80,7 @@ namespace veldania.med.mdo.dao
 		{
 			DaoContext das = new DaoContext();
 			das.Protocol = "DAS";
-			das.ParserMap = new Hashtable { { "notes", cdaParser("das/das2notes.xsl", "Timestamp") } };
+			das.ParserMap = new Hashtable { { "notes", xmlParser("das/das2notes.xsl", "Timestamp") } };
 			string userHeaders = "userId:X-DAS-User;userSiteId:X-DAS-Site;machineName:X-DAS-Host";
 			RestTemplate rest = new RestTemplate();
 			context.RegisterPrototype("notes", () => httpEntity("application/xml"));
@@ -159,9 +159,7 @@ namespace veldania.med.mdo.dao
 		/// <summary>VHIM allergy, prescription and vital sign records as rows.</summary>
 		protected static IFormat vhimParser()
 		{
-			XmlParser parser = new XmlParser();
-			parser.xslCompiledTransform = xslt("cds/vhim2mdo.xsl");
-			parser.addParseProperty("Timestamp", new MdoDateFormatter());
+			XmlParser parser = xmlParser("cds/vhim2mdo.xsl", "Timestamp");
 			parser.addParseProperty("Cost", new DoubleTextFormat());
 			parser.addParseProperty("ObservationValue", new ObValueFormat());
 			return parser;
@@ -202,8 +200,8 @@ namespace veldania.med.mdo.dao
 			documentRows.NamePropertyNames = "Title";
 			NhinDaoParams domains = new NhinDaoParams();
 			domains.QueryTypeParamDictionary = new Hashtable {
-				{ AbstractDataSourceDao.ALLERGIES, new QueryTypeParams(cdaParser("nhin/cda2allergies.xsl", "Timestamp"), instances(typeof(AllergyRpt))) } };
-			IFormat c62 = cdaParser("nhin/cda2c62.xsl", "DocTimeStamp");
+				{ AbstractDataSourceDao.ALLERGIES, new QueryTypeParams(xmlParser("nhin/cda2allergies.xsl", "Timestamp"), instances(typeof(AllergyRpt))) } };
+			IFormat c62 = xmlParser("nhin/cda2c62.xsl", "DocTimeStamp");
 			context.RegisterPrototype("protocol_NHIN", () => {
 				NhinReportDao dao = new NhinReportDao();
 				dao.FactoryMap = new Hashtable { { "NwhinReports", documentRows } };
@@ -220,8 +218,8 @@ namespace veldania.med.mdo.dao
 			return factory;
 		}
 
-		/// <summary>A parser of CDA documents through the XSLT, reading the named property as a date.</summary>
-		protected static IFormat cdaParser(string xslFile, string dateProperty)
+		/// <summary>A parser of XML through the XSLT (shipped beside the code), reading the named property as a date.</summary>
+		protected static XmlParser xmlParser(string xslFile, string dateProperty)
 		{
 			XmlParser parser = new XmlParser();
 			parser.xslCompiledTransform = xslt(xslFile);

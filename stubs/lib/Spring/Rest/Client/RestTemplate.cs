@@ -36,7 +36,7 @@ namespace Spring.Rest.Client
 			{
 				foreach (string name in requestEntity.Headers.AllKeys)
 				{
-					if (WebHeaderCollection.IsRestricted(name) && name.Equals("Accept", StringComparison.OrdinalIgnoreCase))
+					if (name.Equals("Accept", StringComparison.OrdinalIgnoreCase))
 					{
 						request.Accept = requestEntity.Headers[name];
 					}
