@@ -46,7 +46,7 @@ namespace StandIns
 				}
 				else if (block != null)
 				{
-					reply.Append(line).Append("\r\n");
+					reply.Append(line.StartsWith("\\[") ? line.Substring(1) : line).Append("\r\n");
 				}
 				else if (line.StartsWith("PHRASE "))
 				{

@@ -13,21 +13,23 @@ namespace Backend.Tests.Dao
 	{
 		static readonly ITimeInterval YEARS = new TimeInterval(new MdoDate("20000101"), new MdoDate("20051231.235959"));
 
-		static Patient patient(string icn)
+		/// <summary>The patient of the DFN, as the visitor's look-up at the home site 500 selects it.</summary>
+		static IPatient patient(Sites sites, string dfn)
 		{
-			Patient patient = Sites.patient();
-			patient.FullIcn = icn;
+			IPatientLookupDao lookup = sites.Factory.getPatientLookupDao(sites.visitor("500", "666001234"), sites["500"]);
+			IPatient patient = lookup.selectPatient(dfn);
+			((IConnectable)lookup).disconnect();
 			return patient;
 		}
 
 		[Fact]
 		public void NotesAndTheirDetailComeFromDasThroughTheDodSite()
 		{
-			using (Sites sites = new Sites("200", "DAS"))
+			using (Sites sites = new Sites("500", "200", "DAS"))
 			{
 				IUser user = sites.visitor("500", "666001234");
 				user.addSiteId("500", "10958");
-				Patient pt = patient(Sites.ICN);
+				IPatient pt = patient(sites, "100");
 				IPatientDataSourceDao dao = sites.Factory.getPatientDataDao(user, sites["200"], pt);
 				IList notes = dao.getProgressNotes(new ReportRequest(user, "ProgressNotes", pt, YEARS, 10));
 				Assert.Equal(2, notes.Count);
@@ -49,12 +51,12 @@ namespace Backend.Tests.Dao
 		[Fact]
 		public void AnHttpErrorStatusBecomesAnErrorNote()
 		{
-			using (Sites sites = new Sites("200", "DAS"))
+			using (Sites sites = new Sites("500", "200", "DAS"))
 			{
 				IUser user = sites.visitor("500", "666001234");
 				user.addSiteId("500", "10958");
-				IPatientDataSourceDao dao = sites.Factory.getPatientDataDao(user, sites["200"], patient(Sites.ICN));
-				Report error = (Report)Assert.Single(dao.getProgressNotes(new ReportRequest(user, "ProgressNotes", patient("1099999999V999999"), YEARS, 10)));
+				IPatientDataSourceDao dao = sites.Factory.getPatientDataDao(user, sites["200"], patient(sites, "100"));
+				Report error = (Report)Assert.Single(dao.getProgressNotes(new ReportRequest(user, "ProgressNotes", patient(sites, "101"), YEARS, 10)));
 				Assert.True(error.IsErrorEntry);
 				Assert.Equal("NotFound:Not Found", error.Text);
 
@@ -62,7 +64,7 @@ namespace Backend.Tests.Dao
 				gone.Id = sites["200"].getDataSourceByProtocol("DAS")[0].Source + "/notes/DN9";
 				gone.MimeType = "text/plain";
 				gone.Protocol = "DAS";
-				ReportDetail detail = (ReportDetail)((IList)((IDetailDao)dao).GetDetail(new ReportRequest(user, "200", patient(Sites.ICN), "ProgressNotes", gone.Id, new object[] { gone })))[0];
+				ReportDetail detail = (ReportDetail)((IList)((IDetailDao)dao).GetDetail(new ReportRequest(user, "200", patient(sites, "100"), "ProgressNotes", gone.Id, new object[] { gone })))[0];
 				Assert.True(detail.IsErrorEntry);
 				Assert.Equal("ERROR - Code NotFound", detail.ReportObject);
 				dao.disconnect();

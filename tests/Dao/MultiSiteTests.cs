@@ -7,6 +7,7 @@ using veldania.med.mdo;
 using veldania.med.mdo.dao;
 using veldania.med.mdo.dates;
 using veldania.med.mdo.person;
+using veldania.med.mdo.version;
 using Xunit;
 
 namespace Backend.Tests.Dao
@@ -142,6 +143,131 @@ namespace Backend.Tests.Dao
 				ErrorMdoRow error = (ErrorMdoRow)patient.AllergyRpts[2];
 				Assert.Equal("506", error.SiteId);
 				Assert.Equal("PEANUTS", ((IAllergyRpt)patient.AllergyRpts[3]).Reactants);
+				((IConnectable)home).disconnect();
+			}
+		}
+
+		[Fact]
+		public void TheVistaSitesParsedDomainsFillThePatientWithTheirDetail()
+		{
+			using (Sites sites = new Sites("500", "506"))
+			{
+				IUser user = sites.visitor("500", "666001234");
+				IPatient patient;
+				IPatientLookupDao home = lookup(sites, user, out patient);
+				MultiSiteDao multi = (MultiSiteDao)sites.Factory.getMultiSiteDao(user, home, patient);
+				multi.setVitals(patient, WINDOW);
+				Assert.Equal(VitalHelper.BLOOD_PRESSURE, ((IObservation)patient.Vitals[1]).TypeTitle);
+				Assert.Equal("506", ((IMdoRow)patient.Vitals[3]).SiteId);
+				multi.setConsultsVA(patient, WINDOW);
+				IConsultVA consult = (IConsultVA)patient.ConsultsVA[0];
+				Assert.Equal(new[] { "CARDIOLOGY", "PULMONARY FUNCTION" }, Array.ConvertAll(new ArrayList(patient.ConsultsVA).ToArray(), c => ((IConsultVA)c).Service));
+				multi.setConsultDetail(consult);
+				Assert.Contains("evaluate chest pain", consult.Text);
+				multi.setCurrentOrders(patient, WINDOW, 10);
+				ICurrentOrder order = (ICurrentOrder)Assert.Single(patient.CurrentOrders);
+				multi.setOrderDetail(order);
+				Assert.StartsWith("CBC BLOOD, WC ROUTINE", order.Text);
+				multi.setDemographicsRpts(patient);
+				Assert.Equal("1 MAIN ST\nALBANY NY\n", patient.DemographicsRpts[0].HomeAddress);
+				multi.setDietRpts(patient, WINDOW);
+				multi.setIcdProx(patient, WINDOW);
+				multi.setIcdSurgeries(patient, WINDOW);
+				multi.setInsuranceRpts(patient);
+				multi.setMedProcReports(patient, WINDOW);
+				multi.setNutritionalAssessments(patient, WINDOW);
+				multi.setNutritionalStatuses(patient, WINDOW);
+				multi.setSuppFeedings(patient, WINDOW);
+				multi.setTubeFeedings(patient, WINDOW);
+				multi.setUnitDoses(patient, WINDOW);
+				multi.setAllRxIVs(patient, WINDOW);
+				multi.setAllMedications(patient, WINDOW);
+				multi.setElectronMicroscopyRpts(patient, WINDOW);
+				multi.setSurgeryReports(patient);
+				Assert.Equal("REGULAR", ((IDieteticReport)Assert.Single(patient.DietRpts)).Diet);
+				Assert.Equal("47.09", ((IIcdRpt)Assert.Single(patient.IcdProx)).IcdCode);
+				Assert.Equal("LAPAROSCOPY", ((IIcdRpt)Assert.Single(patient.IcdSurgeries)).Name);
+				Assert.Equal("BLUE CROSS", ((IInsuranceRpt)Assert.Single(patient.InsuranceRpts)).Company);
+				Assert.Equal("NORMAL SINUS RHYTHM\n", ((IMedProcReport)Assert.Single(patient.MedProcReports)).Summary);
+				Assert.Equal("WELL NOURISHED\n", ((INutritionalAssessment)Assert.Single(patient.NutritionalAssessments)).Assessment);
+				Assert.Equal("NORMAL", ((INutritionalStatus)Assert.Single(patient.NutritionalStatuses)).Status);
+				Assert.Equal("20040810", ((ISuppFeeding)Assert.Single(patient.SuppFeedings)).CancelDate.Date);
+				Assert.Equal("JEVITY", ((ITubeFeeding)Assert.Single(patient.TubeFeedings)).Product);
+				Assert.Equal("SC", ((IUnitDose)Assert.Single(patient.UnitDoses)).Route);
+				Assert.Equal("100 ml/hr", ((IRxIV)Assert.Single(patient.AllRxIVs)).Rate);
+				Assert.Equal("LISINOPRIL 10MG TAB", ((IRxop)Assert.Single(patient.AllMedications)).Name);
+				Assert.Equal("KIDNEY", ((IBasicLab)Assert.Single(patient.ElectronMicroscopyRpts)).Specimen);
+				Assert.Equal("Verified", ((ISurgeryReport)Assert.Single(patient.SurgeryReports)).Status);
+				((IConnectable)home).disconnect();
+			}
+		}
+
+		[Fact]
+		public void TheVistaSitesTextReportsComeAsTextRecords()
+		{
+			using (Sites sites = new Sites("500", "506"))
+			{
+				IUser user = sites.visitor("500", "666001234");
+				IPatient patient;
+				IPatientLookupDao home = lookup(sites, user, out patient);
+				IMultiSiteDAO multi = sites.Factory.getMultiSiteDao(user, home, patient);
+				multi.setTransfers(patient, WINDOW);
+				multi.setAutopsyRpts(patient);
+				multi.setTeamRpts(patient);
+				Assert.Equal(new[] { "Transferred to 3 EAST 05/11/2003.", "" }, Array.ConvertAll(patient.Transfers, t => t.Text));
+				Assert.Equal("500", patient.Transfers[0].Facility.Id);
+				Assert.Equal("No autopsy on file.", patient.AutopsyRpts[0].Text);
+				Assert.Equal("RED TEAM, WELBY,MARCUS.", patient.TeamRpts[0].Text);
+				((IConnectable)home).disconnect();
+			}
+		}
+
+		[Fact]
+		public void HealthSummariesAndAdHocReportsComeFromTheVistaSites()
+		{
+			using (Sites sites = new Sites("500", "506"))
+			{
+				IUser user = sites.visitor("500", "666001234");
+				IPatient patient;
+				IPatientLookupDao home = lookup(sites, user, out patient);
+				IMultiSiteDAO multi = sites.Factory.getMultiSiteDao(user, home, patient);
+				IHealthSummary[] types = multi.getHealthSummaryList("500").Summaries;
+				Assert.Equal(new[] { "7", "8" }, Array.ConvertAll(types, t => t.Id));
+				ITextRecord[] summaries = multi.getHealthSummaries(patient.Id, "7", types[0].Name, "500");
+				Assert.Equal(new[] { "BRIEF CLINICAL for DOE,JOHN at ALBANY.", "BRIEF CLINICAL for DOE,JOHN at ANN ARBOR." }, Array.ConvertAll(summaries, t => t.Text));
+
+				IAHComponent[] components = multi.getAdhocComponents("500");
+				Assert.Equal(2, components.Length);
+				IAHCompFile file = multi.getAHCompFile(components[1].Id, "500");
+				Assert.Equal(5, file.AHLimit);
+				Assert.Equal(new[] { "Glucose", "Sodium" }, Array.ConvertAll(multi.getAHSubComp(file.AHFile, "500"), c => c.Name));
+				Assert.Equal("5", Assert.Single(multi.getAHSubCompPreDef("20", "500")).Id);
+				ITextRecord report = Assert.Single(multi.getAhReport("100", new List<IAHComponent> { components[1] }, "500"));
+				Assert.Equal("LAB ORDERS: CBC BLOOD 08/10/2004", report.Text);
+				Assert.Null(multi.getAdhocComponents("200"));
+				((IConnectable)home).disconnect();
+			}
+		}
+
+		[Fact]
+		public void SensitivityFlagsAndServerVersionsOfTheVistaSites()
+		{
+			using (Sites sites = new Sites("500", "506"))
+			{
+				IUser user = sites.visitor("500", "666001234");
+				IPatient patient;
+				IPatientLookupDao home = lookup(sites, user, out patient);
+				IMultiSiteDAO multi = sites.Factory.getMultiSiteDao(user, home, patient);
+				multi.setSensitivityRecords(patient);
+				IPatientSensitivity highest = patient.HighestSensitivityRecord;
+				Assert.Equal("506", highest.SiteId);
+				Assert.Equal(1, highest.Level);
+				Assert.Equal("***RESTRICTED RECORD***\nThis record is protected by the Privacy Act.", highest.Message);
+				multi.sendSensitivityBulletins();
+				multi.setRecordFlags(patient);
+				Assert.Equal("BEHAVIORAL", Assert.Single(patient.getRecordFlags("500")).Name);
+				Assert.Empty(patient.getRecordFlags("506"));
+				Assert.Equal(new[] { "1.0.27.0", "1.0.27.0" }, Array.ConvertAll(VersionUtil.getVersions(multi.DAOs), v => v.ToString()));
 				((IConnectable)home).disconnect();
 			}
 		}

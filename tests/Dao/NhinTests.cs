@@ -27,10 +27,12 @@ namespace Backend.Tests.Dao
 			return user;
 		}
 
-		static IPatient patient(string icn)
+		/// <summary>The patient of the DFN, as the visitor's look-up at the home site 500 selects it.</summary>
+		static IPatient patient(Sites sites, string dfn)
 		{
-			Patient patient = Sites.patient();
-			patient.FullIcn = icn;
+			IPatientLookupDao lookup = sites.Factory.getPatientLookupDao(sites.visitor("500", "666001234"), sites["500"]);
+			IPatient patient = lookup.selectPatient(dfn);
+			((IConnectable)lookup).disconnect();
 			return patient;
 		}
 
@@ -44,10 +46,10 @@ namespace Backend.Tests.Dao
 		[Fact]
 		public void DocumentListNamesClassifiesAndDatesThePatientsDocuments()
 		{
-			using (Sites sites = new Sites("NHIN"))
+			using (Sites sites = new Sites("500", "NHIN"))
 			{
 				DocQuery query = bean<DocQuery>(sites, "nhinDocQuery");
-				IList reports = query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(Sites.ICN), YEARS));
+				IList reports = query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(sites, "100"), YEARS));
 				DocQueryReport ccd = (DocQueryReport)Assert.Single(reports);
 				Assert.Equal("Continuity of Care Document", ccd.Name);
 				Assert.Equal(new[] { "Summarization of Episode Note" }, ccd.ClassificationNames);
@@ -55,25 +57,25 @@ namespace Backend.Tests.Dao
 				Assert.Equal("20100101", ccd.ServiceStartTimeStamp.Date);
 				Assert.Equal("urn:oid:2.16.840.1.113883.3.1", ccd.AlternateSiteId);
 				Assert.Contains("<communityId>urn:oid:2.16.840.1.113883.3.1</communityId><repositoryId>1.3.6.1.4.1.99.1</repositoryId>", ccd.Id);
-				Assert.Equal(2, query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(Sites.ICN), null)).Count);
+				Assert.Equal(2, query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(sites, "100"), null)).Count);
 
-				DocQueryReport unknown = (DocQueryReport)Assert.Single(query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient("1099999999V999999"), YEARS)));
+				DocQueryReport unknown = (DocQueryReport)Assert.Single(query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(sites, "101"), YEARS)));
 				Assert.True(unknown.IsErrorEntry);
 				Assert.StartsWith("Error code: XDSUnknownPatientId", unknown.Name);
-				DocQueryReport fault = (DocQueryReport)Assert.Single(query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(null), YEARS)));
+				DocQueryReport fault = (DocQueryReport)Assert.Single(query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(sites, "103"), YEARS)));
 				Assert.True(fault.IsErrorEntry);
 				Assert.Equal("ERROR", fault.Name);
 				Assert.Contains("PatientId is required", fault.Id);
-				Assert.Null(query.getNwhinReports(new ReportRequest(user(sites), "RadiologyReports", patient(Sites.ICN), YEARS)));
+				Assert.Null(query.getNwhinReports(new ReportRequest(user(sites), "RadiologyReports", patient(sites, "100"), YEARS)));
 			}
 		}
 
 		[Fact]
 		public void DocumentIsRetrievedByTheIdTheQueryGave()
 		{
-			using (Sites sites = new Sites("NHIN"))
+			using (Sites sites = new Sites("500", "NHIN"))
 			{
-				IPatient pt = patient(Sites.ICN);
+				IPatient pt = patient(sites, "100");
 				IDocQueryReport ccd = (IDocQueryReport)bean<DocQuery>(sites, "nhinDocQuery").getNwhinReports(new ReportRequest(user(sites), "NwhinReports", pt, YEARS))[0];
 				DocRetrieve retrieve = bean<DocRetrieve>(sites, "nhinDocRetrieve");
 				string text = retrieve.GetReportText(new ReportRequest(user(sites), "NHIN", pt, "NwhinReports", ccd.Id));
@@ -87,10 +89,10 @@ namespace Backend.Tests.Dao
 		[Fact]
 		public void NhinDaoGivesReportRowsTheirDetailAndDomainRows()
 		{
-			using (Sites sites = new Sites("NHIN"))
+			using (Sites sites = new Sites("500", "NHIN"))
 			{
 				IUser visitor = user(sites);
-				IPatient pt = patient(Sites.ICN);
+				IPatient pt = patient(sites, "100");
 				IPatientDataSourceDao dao = sites.Factory.getPatientDataDao(visitor, sites["NHIN"], pt);
 				IList rows = ((IReportListDao)dao).getNwhinReports(new ReportRequest(visitor, "NwhinReports", pt, YEARS));
 				Assert.Equal(2, rows.Count);
@@ -104,7 +106,7 @@ namespace Backend.Tests.Dao
 				Assert.Equal("CONTOSO COMMUNITY HOSPITAL", detail.Author);
 				Assert.Contains("Problems: Asthma", detail.Text);
 
-				IPatient other = patient(Sites.ICN);
+				IPatient other = patient(sites, "100");
 				IList allergies = dao.getAllergyRptMDOs(other, null);
 				Assert.Equal(new[] { "CODEINE", "SHELLFISH" }, Array.ConvertAll(new ArrayList(allergies).ToArray(), a => ((AllergyRpt)a).Reactants));
 				Assert.Equal("20110314", ((AllergyRpt)allergies[0]).Timestamp.Date);

@@ -23,7 +23,7 @@ namespace veldania.med.mdo.dao.vista {
 /// This class is responsible for all communications with a Vista system for 
 /// obtaining MDO data.
 /// </summary>
-public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSourceDao , IDuzUser, ILoggingIdAware, IPatientDetailDao {
+public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSourceDao , IDuzUser, ILoggingIdAware, IPatientDetailDao, IServerVersionable {
       public virtual void annotateAcuteProblems(IList probs, string dfn) {
             IList acuteProbs = getProblemData(dfn);
             for (int i = 0; i < probs.Count; i++) {
