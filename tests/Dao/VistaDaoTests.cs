@@ -173,6 +173,7 @@ namespace Backend.Tests.Dao
 				Assert.Equal(new[] { "F" }, temperature.Units);
 				FamilyHistory history = (FamilyHistory)dao.getFamilyHistories(new ReportRequest(user, patient, WINDOW, 10))[0];
 				Assert.Equal("FATHER", history.Relationship);
+				Assert.Equal("Type 2 diabetes in father.\nDiagnosed at age 50.", history.Text);
 				dao.disconnect();
 			}
 		}

@@ -16,6 +16,7 @@ namespace veldania.med.mdo.parsing
         public bool IsMultiline
         {
             get { return multiline; }
+            set { multiline = value; }
         }
 
         protected bool multiline;

@@ -262,10 +262,11 @@ namespace veldania.med.mdo.dao
 		protected static IDictionary fhieParsers()
 		{
 			ObservationSetParser vitals = new ObservationSetParser();
-			vitals.ParseProperties = properties("facility", "timestamp", VitalHelper.TEMPERATURE, VitalHelper.PULSE,
-				VitalHelper.RESPIRATION, VitalHelper.BLOOD_PRESSURE, VitalHelper.WEIGHT, "units");
+			string[] vitalNames = { "facility", "timestamp", VitalHelper.TEMPERATURE, VitalHelper.PULSE,
+				VitalHelper.RESPIRATION, VitalHelper.BLOOD_PRESSURE, VitalHelper.WEIGHT, "units" };
+			vitals.ParseProperties = properties(vitalNames);
 			vitals.InputNamePropertyMap = new Hashtable { { "t", VitalHelper.TEMPERATURE }, { "w", VitalHelper.WEIGHT } };
-			vitals.DataChunker = chunker(8);
+			vitals.DataChunker = chunker(vitalNames);
 			return new Hashtable {
 				{ "fhie.allergies", listParser(typeof(AllergyRpt), "Facility", "Timestamp", "Reactants", "Type", "ObservationType", "Id") },
 				{ "fhie.consults", listParser(typeof(Consult), "Facility", "RequestDate", "ConsultService", "Status", "ProcedureType", "Text") },
@@ -286,13 +287,13 @@ namespace veldania.med.mdo.dao
 		}
 
 		/// <summary>A parser making one object of the type per record; line N sets the N-th property, read as a
-		/// date when its name holds "Date" or is "Timestamp".</summary>
+		/// date when its name holds "Date" or is "Timestamp"; a repeated "Text" line goes on on a new line.</summary>
 		protected static IFormat listParser(Type type, params string[] names)
 		{
 			DefaultListParser parser = new DefaultListParser();
 			parser.TargetType = type;
 			parser.ParseProperties = properties(names);
-			parser.DataChunker = chunker(names.Length);
+			parser.DataChunker = chunker(names);
 			return parser;
 		}
 
@@ -311,12 +312,15 @@ namespace veldania.med.mdo.dao
 			return result;
 		}
 
-		protected static IDataChunker chunker(int lines)
+		/// <summary>A line a property; a "Text" goes on over its repeated lines.</summary>
+		protected static IDataChunker chunker(string[] names)
 		{
-			ILineChunker[] chunkers = new ILineChunker[lines];
-			for (int i = 0; i < lines; i++)
+			ILineChunker[] chunkers = new ILineChunker[names.Length];
+			for (int i = 0; i < names.Length; i++)
 			{
-				chunkers[i] = new NumberedSingleItemChunker();
+				NumberedSingleItemChunker line = new NumberedSingleItemChunker();
+				line.IsMultiline = names[i] == "Text";
+				chunkers[i] = line;
 			}
 			return new NumberedFlatDataChunker(chunkers, "^");
 		}
