@@ -53,6 +53,10 @@ namespace Backend.Tests.Domain
 			Assert.True(med.IsPending && !med.IsActive);
 			med.Status = "DISCONTINUED BY PROVIDER";
 			Assert.True(med.IsInactive);
+			med.Status = "NON-VERIFIED (CSA)";
+			Assert.True(med.IsPending);
+			med.Status = "CURRENTLY ACTIVE";
+			Assert.True(med.IsActive);
 			Assert.Equal("Unit Dose", MedicationType.createUnitDose().Text);
 			Assert.NotEqual(VisitType.createInpatient(), VisitType.createOutpatient());
 

@@ -173,11 +173,11 @@ namespace veldania.med.mdo
 					return;
 				}
 				string upStatus = "^" + value.ToUpper () + "^";
-				if ("^ACTIVE^REFILL^HOLD^SUSPENDED^PROVIDER HOLD^ON CALL^".Contains (upStatus))
+				if ("^ACTIVE^CURRENTLY ACTIVE^REFILL^HOLD^SUSPENDED^PROVIDER HOLD^ON CALL^".Contains (upStatus))
 				{
 					_statusGroup = 0;
 				}
-				else if ("^NON-VERIFIED^DRUG INTERACTIONS^INCOMPLETE^PENDING^".Contains (upStatus))
+				else if ("^NON-VERIFIED^NON-VERIFIED (CSA)^DRUG INTERACTIONS^INCOMPLETE^PENDING^".Contains (upStatus))
 				{
 					_statusGroup = 1;
 				}
