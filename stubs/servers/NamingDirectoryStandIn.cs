@@ -1,7 +1,7 @@
 // Stand-in for the naming directory (NDS) web service, a Java WebLogic host in production: SOAP 1.1 RPC/encoded on
 // 127.0.0.1. It reads and writes the messages with the serializer mappings of the project's own client
 // (veldania.med.namingdirectory.webservice.NamingDirectoryService) and answers from an in-memory registry of the
-// ServiceInfoVOs it was given by addService/updateService/loadServices.
+// ServiceInfoVOs it was given by addService/updateService/loadServices (a location without an id is given one).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,6 +23,7 @@ namespace StandIns
 		private const string ENCODING = "http://schemas.xmlsoap.org/soap/encoding/";
 		private readonly List<ServiceInfoVO> registry = new List<ServiceInfoVO>();
 		private int nextId = 1;
+		private int nextLocationId = 1;
 
 		public NamingDirectoryStandIn(int port) : base(port)
 		{
@@ -90,6 +91,10 @@ namespace StandIns
 				{
 					case "addService":
 						given.id = nextId++;
+						foreach (ServiceLocationVO location in given.locations ?? new object[0])
+						{
+							location.locationId = location.locationId == 0 ? nextLocationId++ : location.locationId;
+						}
 						registry.Add(given);
 						return null;
 					case "loadServices":
@@ -115,6 +120,14 @@ namespace StandIns
 						return registry.ToArray<object>();
 					case "listServicesByName":
 						return registry.Where(s => s.name == given.name).ToArray<object>();
+					case "listServicesByVersion":
+						return registry.Where(s => (given.name == null || s.name == given.name) && sameVersion(s.version, given.version)).ToArray<object>();
+					case "listServicesByInterface":
+						return registry.Where(s => s.signature == given.signature).ToArray<object>();
+					case "listServicesByServiceProvider":
+						return registry.Where(s => providers(s).Intersect(providers(given)).Any()).ToArray<object>();
+					case "retrieveServiceLocationByID":
+						return registry.SelectMany(s => s.locations ?? new object[0]).Cast<ServiceLocationVO>().FirstOrDefault(l => l.locationId == (int)args[0]);
 					case "listServicesByTechnology":
 						return registry.Where(s => s.technology != null && s.technology.getValue() == given.technology.getValue()).ToArray<object>();
 					default:
@@ -123,15 +136,27 @@ namespace StandIns
 			}
 		}
 
-		/// <summary>The registered service of the request's name, at its site or at none.</summary>
+		/// <summary>The registered service of the request's name, at its site or at none, of its version if it names one.</summary>
 		private ServiceInfoVO find(ServiceInfoRequestVO request)
 		{
-			ServiceInfoVO found = registry.Find(s => s.name == request.name && (s.site == request.site || String.IsNullOrEmpty(s.site)));
+			ServiceInfoVO found = registry.Find(s => s.name == request.name && (s.site == request.site || String.IsNullOrEmpty(s.site))
+				&& (request.version == null || sameVersion(s.version, request.version)));
 			if (found == null)
 			{
 				throw new ArgumentException("no service " + request.name + " for site " + request.site);
 			}
 			return found;
+		}
+
+		private static bool sameVersion(ServiceVersionVO registered, ServiceVersionVO asked)
+		{
+			return registered == null ? asked == null : asked != null && registered.ToString() == asked.ToString();
+		}
+
+		/// <summary>The providers of the service's locations.</summary>
+		private static IEnumerable<string> providers(ServiceInfoVO service)
+		{
+			return (service.locations ?? new object[0]).Cast<ServiceLocationVO>().Select(l => l.provider).Where(p => p != null);
 		}
 	}
 }

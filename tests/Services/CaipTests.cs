@@ -28,6 +28,7 @@ namespace Backend.Tests.Services
 			ServiceInfoVO service = new ServiceInfoVO();
 			service.name = CDS_DELEGATE;
 			service.site = "200";
+			service.version = new ServiceVersionVO("1", "0", "0", "0");
 			service.technology = TechnologyType.fromString("WebService");
 			service.locations = new object[cdsUrls.Length];
 			for (int i = 0; i < cdsUrls.Length; i++)

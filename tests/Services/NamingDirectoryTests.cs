@@ -30,16 +30,31 @@ namespace Backend.Tests.Services
 				cds.site = "200";
 				cds.version = new ServiceVersionVO("1", "0", "0", "0");
 				cds.technology = TechnologyType.fromString("WebService");
+				cds.signature = "ClinicalDataServiceInterface";
 				cds.locations = new object[] {
 					location("http://127.0.0.1:1/b", 2, ServiceStateEnum._AVAILABLE),
 					location("http://127.0.0.1:1/retired", 0, ServiceStateEnum._RETIRED),
 					location("http://127.0.0.1:1/a", 1, ServiceStateEnum._AVAILABLE) };
+				((ServiceLocationVO)cds.locations[0]).provider = "CAIP";
+				ServiceInfoVO next = new ServiceInfoVO();
+				next.name = cds.name;
+				next.site = "200";
+				next.version = new ServiceVersionVO("2", "0", "0", "0");
+				client.addService(next);
 				client.addService(cds);
 
 				ServiceInfoRequestVO request = new ServiceInfoRequestVO();
 				request.name = cds.name;
 				request.site = "200";
+				request.version = cds.version;
 				ServiceInfoVO found = client.retrieveService(request);
+				ServiceInfoVO second = (ServiceInfoVO)Assert.Single(client.listServicesByVersion(next));
+				Assert.Equal("2", second.version.majorVersion);
+				Assert.Equal(cds.signature, ((ServiceInfoVO)Assert.Single(client.listServicesByInterface(cds))).signature);
+				Assert.Equal(found.id, ((ServiceInfoVO)Assert.Single(client.listServicesByServiceProvider(cds))).id);
+				ServiceLocationVO first = (ServiceLocationVO)found.locations[0];
+				Assert.Equal("http://127.0.0.1:1/b", client.retrieveServiceLocationByID(first.locationId).url);
+				client.removeServiceById(second);
 				Assert.Equal(TechnologyEnum._WEB_SERVICE, found.technology.getValue());
 				Assert.Equal("1", found.version.majorVersion);
 				found.sortAvailableLocations();
