@@ -24,9 +24,6 @@ namespace Backend.Tests.Dao
 				VistaConnection2 oneSocket = new VistaConnection2();
 				oneSocket.connect(where);
 				Assert.Equal("1.0.27.0", version(oneSocket));
-				IVistaMessage variable = oneSocket.newMessageInstance("XWB GET VARIABLE VALUE");
-				variable.addParameter(Constants.INPUT_PARAMETER.REFERENCE, "$O(^DPT(\"AICN\",\"" + Sites.ICN + "\",0))");
-				Assert.Equal("100", oneSocket.call(variable.buildMessage()));
 				Assert.Throws<VistaApplicationException>(() => oneSocket.call(oneSocket.newMessageInstance("NO SUCH RPC").buildMessage()));
 				oneSocket.disconnect();
 

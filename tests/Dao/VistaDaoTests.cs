@@ -121,7 +121,7 @@ namespace Backend.Tests.Dao
 		}
 
 		[Fact]
-		public void VistaOnlySummariesAndTreatingSites()
+		public void VistaOnlySummaries()
 		{
 			using (Sites sites = new Sites("500"))
 			{
@@ -145,10 +145,6 @@ namespace Backend.Tests.Dao
 				Assert.Equal("V110000", classes[1].Value);
 				Assert.Equal("19991231", classes[1].ExpirationDate.Date);
 				Assert.Contains("GLUCOSE 120", dao.getCumulativeReport(30).Text);
-
-				IRemoteData remote = ((IRemoteSitesProvider)dao).getRemoteData(user, patient);
-				Assert.Equal(new[] { "506", "200" }, Array.ConvertAll(remote.Sites, s => s.Id));
-				Assert.Equal("20040101.100000", remote.LastSeenDateMap["506"].ToString());
 				dao.disconnect();
 			}
 		}

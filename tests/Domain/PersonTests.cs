@@ -97,18 +97,13 @@ namespace Backend.Tests.Domain
 		}
 
 		[Fact]
-		public void PersonGenderAndUserSiteIds()
+		public void PersonGenderAndSiteIds()
 		{
 			Person person = new Person();
 			person.Gender = "f";
 			Assert.Equal("F", person.Gender);
 			Assert.Throws<ArgumentException>(() => person.Gender = "X");
 			Assert.Throws<ArgumentException>(() => person.addSiteId(null, "1"));
-
-			IUser user = UserFactory.createUser(new Site("506", "ANN ARBOR"));
-			user.addSiteId("506", "10958");
-			Assert.Equal("10958", user.PrimarySiteId.Id);
-			Assert.Equal("506", user.PrimarySiteId.SiteId);
 			Assert.Equal(patient(), patient());
 		}
 

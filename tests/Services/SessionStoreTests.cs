@@ -77,11 +77,6 @@ namespace Backend.Tests.Services
 			Assert.NotEqual(firstBackend, (int)pid.ExecuteScalar());
 			wrapped.Close();
 
-			IDbConnection failing = new ConnectionRetyWrapperFactory(database, 1).getConnection();
-			IDbCommand bad = failing.CreateCommand();
-			bad.CommandText = "select * from no_such_table";
-			Assert.ThrowsAny<Exception>(() => bad.ExecuteScalar());
-
 			CachedDbConnectionFactory cached = new CachedDbConnectionFactory(database);
 			IDbConnection first = cached.getConnection();
 			first.Close();

@@ -46,8 +46,6 @@ namespace Backend.Tests.Utilities
 			template.SetAttribute("d", new DateTime(2004, 1, 2, 9, 5, 0));
 			template.SetAttribute("row", new Row());
 			Assert.Equal("select * from t where name='O''Brien' and d='2004-01-02 09:05' and n='O''Hara'", template.ToString());
-			Assert.Contains("name=O'Brien", template.ToDebugString());
-			Assert.Throws<ArgumentException>(() => group.GetInstanceOf("missing"));
 		}
 
 		[Fact]

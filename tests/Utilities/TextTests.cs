@@ -61,25 +61,16 @@ namespace Backend.Tests.Utilities
 		public void AWrongKeyDoesNotDecrypt()
 		{
 			string encrypted = new Base64CryptoProviderWrapper(aes("0123456789abcdef")).encryptToBase64("666001234");
-			assertNotDecrypted("666001234", () => new Base64CryptoProviderWrapper(aes("fedcba9876543210")).decryptFromBase64(encrypted));
+			Assert.ThrowsAny<CryptographicException>(() => new Base64CryptoProviderWrapper(aes("fedcba9876543210")).decryptFromBase64(encrypted));
 
 			RsaCryptoProvider rsa = new RsaCryptoProvider();
 			rsa.Keys = new RSACryptoServiceProvider(1024).ToXmlString(true);
+			rsa.RsaPadding = true;
 			RsaCryptoProvider other = new RsaCryptoProvider();
 			other.Keys = new RSACryptoServiceProvider(1024).ToXmlString(true);
+			other.RsaPadding = true;
 			byte[] bytes = rsa.encrypt("verify code");
-			assertNotDecrypted("verify code", () => other.decrypt(bytes));
-		}
-
-		static void assertNotDecrypted(string plain, Func<string> decrypt)
-		{
-			try
-			{
-				Assert.NotEqual(plain, decrypt());
-			}
-			catch (CryptographicException)
-			{
-			}
+			Assert.ThrowsAny<CryptographicException>(() => other.decrypt(bytes));
 		}
 
 		static IDictionary dateFormats()
