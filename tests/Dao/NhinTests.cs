@@ -115,13 +115,19 @@ namespace Backend.Tests.Dao
 			}
 		}
 
+		class Reports : IFactory
+		{
+			public object getInstance()
+			{
+				return new Report();
+			}
+		}
+
 		[Fact]
 		public void DocumentRowsSkipPropertyNamesTheRowLacks()
 		{
 			NhinToMdoFactory factory = new NhinToMdoFactory();
-			InstanceFactory reports = new InstanceFactory();
-			reports.InstanceType = typeof(Report);
-			factory.InstanceFactory = reports;
+			factory.InstanceFactory = new Reports();
 			factory.NamePropertyNames = "Subject,Title";
 			factory.IsDocNameFavored = true;
 			Report row = (Report)factory.CreateObject("d1", "Discharge Summary", new[] { "Summarization" }, "urn:oid:1", null, null, null);

@@ -50,7 +50,7 @@ namespace Backend.Tests.Dao
 				Assert.Equal("60001", ((IDuzUser)dao).Duz);
 				dao.disconnect();
 				Assert.Throws<InvalidNationalIdException>(() => sites.Factory.getPatientDataDao(sites.visitor("500", "6660012"), sites["506"], Sites.patient()));
-				((DataSource)sites["506"].HIS).Permission = "XYZ MENU";
+				((VistaDaoContext)((AbstractDataSourceDao)dao).DaoContext).ContextString = "XYZ MENU";
 				Assert.Throws<RemoteLoginFailedException>(() => sites.Factory.getPatientDataDao(sites.visitor("500", "666001234"), sites["506"], Sites.patient()));
 			}
 		}

@@ -30,7 +30,6 @@ namespace veldania.med.mdo
 		}
 		public virtual string Provider {
 			get { return provider; }
-			set { provider = value; }
 		}
 		public virtual string Modality {
 			get { return modality; }
@@ -42,35 +41,27 @@ namespace veldania.med.mdo
 		}
 		public virtual string Uid {
 			get { return uid; }
-			set { uid = value; }
 		}
 		public virtual string Password {
 			get { return password; }
-			set { password = value; }
 		}
 		public virtual string Permission {
 			get { return permission; }
-			set { permission = value; }
 		}
 		public virtual string Restriction {
 			get { return restriction; }
-			set { restriction = value; }
 		}
 		public virtual string Vendor {
 			get { return vendor; }
-			set { vendor = value; }
 		}
 		public virtual string Version {
 			get { return version; }
-			set { version = value; }
 		}
 		public virtual int Status {
 			get { return status; }
-			set { status = value; }
 		}
 		public virtual string StatusString {
 			get { return statusString; }
-			set { statusString = value; }
 		}
 		public virtual int Port {
 			get { return port; }

@@ -12,15 +12,7 @@ namespace veldania.med.mdo.dao
     /// </summary>
     public class SiteTableDao : ISiteTableDao
     {
-        protected string siteListFile = "sites.xml";
         protected ISiteTable siteTable;
-
-        /// <summary>The site list, relative to the application's base directory.</summary>
-        public virtual string SiteListFile
-        {
-            get { return siteListFile; }
-            set { siteListFile = value; }
-        }
 
         public virtual ISiteTable getSiteTable()
         {
@@ -29,7 +21,7 @@ namespace veldania.med.mdo.dao
                 if (siteTable == null)
                 {
                     XmlDocument list = new XmlDocument();
-                    list.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, siteListFile));
+                    list.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sites.xml"));
                     IList regions = new ArrayList();
                     foreach (XmlElement regionElement in list.DocumentElement.SelectNodes("region"))
                     {

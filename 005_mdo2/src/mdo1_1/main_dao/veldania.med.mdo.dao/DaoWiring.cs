@@ -213,9 +213,23 @@ namespace veldania.med.mdo.dao
 
 		protected static IFactory instances(Type type)
 		{
-			InstanceFactory factory = new InstanceFactory();
-			factory.InstanceType = type;
-			return factory;
+			return new InstanceFactory(type);
+		}
+
+		/// <summary>Makes a new object of the type, with its constructor without parameters, on every call.</summary>
+		private class InstanceFactory : IFactory
+		{
+			private readonly Type type;
+
+			public InstanceFactory(Type type)
+			{
+				this.type = type;
+			}
+
+			public object getInstance()
+			{
+				return Activator.CreateInstance(type);
+			}
 		}
 
 		/// <summary>A parser of XML through the XSLT (shipped beside the code), reading the named property as a date.</summary>
