@@ -71,7 +71,7 @@ namespace veldania.med.mdo.site
 
         public virtual IDataSource[] getDataSourceByProtocol(string protocol)
         {
-            return Array.FindAll(_dataSources, source => String.Equals(protocol, source.Protocol, StringComparison.OrdinalIgnoreCase));
+            return Array.FindAll(_dataSources, delegate(IDataSource source) { return String.Equals(protocol, source.Protocol, StringComparison.OrdinalIgnoreCase); });
         }
     }
 }

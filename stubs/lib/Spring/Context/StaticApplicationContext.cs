@@ -23,7 +23,7 @@ namespace Spring.Context
 		/// <summary>Makes a new object with the factory on every GetObject of the name.</summary>
 		public virtual void RegisterPrototype<T>(string name, Func<T> factory)
 		{
-			prototypes[name] = () => factory();
+			prototypes[name] = delegate { return factory(); };
 			types[name] = typeof(T);
 		}
 

@@ -44,25 +44,26 @@ namespace veldania.med.mdo.dao
 			USNationalIdFormat nationalIds = new USNationalIdFormat();
 			VistaDaoContext vista = new VistaDaoContext();
 			setup(vista, siteTableDao, nationalIds);
-			vista.ParserMap = new Hashtable { { "vista.otherMedication", otherMedicationParser() } };
+			vista.ParserMap = new Hashtable();
+			vista.ParserMap.Add("vista.otherMedication", otherMedicationParser());
 			VistaDaoContext fhie = new VistaDaoContext("FHIE");
 			setup(fhie, siteTableDao, nationalIds);
 			fhie.ParserMap = fhieParsers();
 			context.RegisterObject("treatingListAssembler", testSitesIgnored(siteTableDao));
-			context.RegisterPrototype("protocol_VISTA", () => {
+			context.RegisterPrototype("protocol_VISTA", delegate {
 				VistaDataSourceDAO dao = new VistaDataSourceDAO();
 				dao.DaoContext = vista;
 				dao.VistaConnection = vistaConnection(securityPhrase, nationalIds);
 				dao.TreatingListAssembler = (ITreatingListAssembler)context.GetObject("treatingListAssembler");
 				return dao;
 			});
-			context.RegisterPrototype("protocol_FHIE", () => {
+			context.RegisterPrototype("protocol_FHIE", delegate {
 				FhieSessionDataSourceDao dao = new FhieSessionDataSourceDao();
 				dao.DaoContext = fhie;
 				dao.VistaConnection = vistaConnection(securityPhrase, nationalIds);
 				return dao;
 			});
-			context.RegisterPrototype("protocol_multiSite", () => {
+			context.RegisterPrototype("protocol_multiSite", delegate {
 				MultiSiteDao dao = new MultiSiteDao();
 				dao.SiteTableDao = siteTableDao;
 				dao.TransformerFilterMap = transforms();
@@ -80,18 +81,24 @@ namespace veldania.med.mdo.dao
 		{
 			DaoContext das = new DaoContext();
 			das.Protocol = "DAS";
-			das.ParserMap = new Hashtable { { "notes", xmlParser("das/das2notes.xsl", "Timestamp") } };
+			das.ParserMap = new Hashtable();
+			das.ParserMap.Add("notes", xmlParser("das/das2notes.xsl", "Timestamp"));
 			string userHeaders = "userId:X-DAS-User;userSiteId:X-DAS-Site;machineName:X-DAS-Host";
 			RestTemplate rest = new RestTemplate();
-			context.RegisterPrototype("notes", () => httpEntity("application/xml"));
-			context.RegisterPrototype(DasDataSourceDao.DEFAULT_HTTP_ENTITY, () => httpEntity("text/plain, application/pdf"));
-			context.RegisterPrototype("protocol_DAS", () => {
+			context.RegisterPrototype("notes", delegate { return httpEntity("application/xml"); });
+			context.RegisterPrototype(DasDataSourceDao.DEFAULT_HTTP_ENTITY, delegate { return httpEntity("text/plain, application/pdf"); });
+			context.RegisterPrototype("protocol_DAS", delegate {
 				DasDataSourceDao dao = new DasDataSourceDao();
 				dao.DaoContext = das;
 				dao.RestOperations = rest;
 				dao.RestDetailClient = rest;
-				dao.DomainQueryMap = new Hashtable { { "notes", dasSource(siteTableDao) + "/notes?patientId={patientId}&from={fromDate}&to={toDate}&max={maxRecords}" } };
-				dao.DomainHeaderMap = new Hashtable { { "notes", userHeaders }, { "ProgressNotes", userHeaders } };
+				Hashtable queries = new Hashtable();
+				queries.Add("notes", dasSource(siteTableDao) + "/notes?patientId={patientId}&from={fromDate}&to={toDate}&max={maxRecords}");
+				dao.DomainQueryMap = queries;
+				Hashtable headers = new Hashtable();
+				headers.Add("notes", userHeaders);
+				headers.Add("ProgressNotes", userHeaders);
+				dao.DomainHeaderMap = headers;
 				return dao;
 			});
 		}
@@ -133,10 +140,15 @@ namespace veldania.med.mdo.dao
 			rxDetail.XslCompiledTransform = xslt("cds/vhim2rxdetail.xsl");
 			rxDetail.TextOutput = true;
 			Evaluator evaluator = new Evaluator();
-			evaluator.XpathTransformTable = new Hashtable { { "/clinicalData/prescription",
-				new ArrayList { new RefillsRemainingTransform(), new CostFillTransform(), new VerifiedTransform() } } };
+			ArrayList prescriptionTransforms = new ArrayList();
+			prescriptionTransforms.Add(new RefillsRemainingTransform());
+			prescriptionTransforms.Add(new CostFillTransform());
+			prescriptionTransforms.Add(new VerifiedTransform());
+			Hashtable transformTable = new Hashtable();
+			transformTable.Add("/clinicalData/prescription", prescriptionTransforms);
+			evaluator.XpathTransformTable = transformTable;
 			context.RegisterObject("clinicalDataService", new ClinicalDataServiceInterfaceFactory());
-			context.RegisterPrototype("protocol_CDS", () => {
+			context.RegisterPrototype("protocol_CDS", delegate {
 				VhimReader reader = new VhimReader();
 				reader.ClinicalDataServiceInterface = (ClinicalDataServiceInterface)context.GetObject("clinicalDataService");
 				reader.Evaluator = evaluator;
@@ -176,16 +188,17 @@ namespace veldania.med.mdo.dao
 		protected static void registerNhin(StaticApplicationContext context)
 		{
 			CommonStringsBuilder strings = new CommonStringsBuilder();
-			context.RegisterPrototype("nhinDocQuery", () => {
+			context.RegisterPrototype("nhinDocQuery", delegate {
 				DocQueryParams documents = new DocQueryParams();
 				documents.CommunityId = NHIN_COMMUNITY;
 				documents.DocumentCodes = new IDocumentCode[] { new DocumentCode("34133-9", "2.16.840.1.113883.6.1") };
 				DocQuery query = new DocQuery();
 				query.CommonStringsBuilder = strings;
-				query.ReportQueryParamsMap = new Hashtable { { "NwhinReports", documents } };
+				query.ReportQueryParamsMap = new Hashtable();
+				query.ReportQueryParamsMap.Add("NwhinReports", documents);
 				return query;
 			});
-			context.RegisterPrototype("nhinDocRetrieve", () => {
+			context.RegisterPrototype("nhinDocRetrieve", delegate {
 				DocRetrieveParams retrieveParams = new DocRetrieveParams();
 				retrieveParams.CommunityId = NHIN_COMMUNITY;
 				retrieveParams.ResultEncoding = Encoding.UTF8;
@@ -199,12 +212,14 @@ namespace veldania.med.mdo.dao
 			documentRows.CreationTimePropertyNames = "Timestamp";
 			documentRows.NamePropertyNames = "Title";
 			NhinDaoParams domains = new NhinDaoParams();
-			domains.QueryTypeParamDictionary = new Hashtable {
-				{ AbstractDataSourceDao.ALLERGIES, new QueryTypeParams(xmlParser("nhin/cda2allergies.xsl", "Timestamp"), instances(typeof(AllergyRpt))) } };
+			Hashtable queryTypes = new Hashtable();
+			queryTypes.Add(AbstractDataSourceDao.ALLERGIES, new QueryTypeParams(xmlParser("nhin/cda2allergies.xsl", "Timestamp"), instances(typeof(AllergyRpt))));
+			domains.QueryTypeParamDictionary = queryTypes;
 			IFormat c62 = xmlParser("nhin/cda2c62.xsl", "DocTimeStamp");
-			context.RegisterPrototype("protocol_NHIN", () => {
+			context.RegisterPrototype("protocol_NHIN", delegate {
 				NhinReportDao dao = new NhinReportDao();
-				dao.FactoryMap = new Hashtable { { "NwhinReports", documentRows } };
+				dao.FactoryMap = new Hashtable();
+				dao.FactoryMap.Add("NwhinReports", documentRows);
 				dao.NhinDaoParams = domains;
 				dao.C62Format = c62;
 				return dao;
@@ -254,7 +269,11 @@ namespace veldania.med.mdo.dao
 		{
 			InvalidNkaFilter nka = new InvalidNkaFilter();
 			nka.NkaNames = "no known allergies,nka";
-			return new Hashtable { { "AllergyRptMDOs", new ArrayList { nka } } };
+			ArrayList allergyFilters = new ArrayList();
+			allergyFilters.Add(nka);
+			Hashtable filters = new Hashtable();
+			filters.Add("AllergyRptMDOs", allergyFilters);
+			return filters;
 		}
 
 		protected static void setup(DaoContext daoContext, ISiteTableDao siteTableDao, USNationalIdFormat nationalIds)
@@ -279,20 +298,22 @@ namespace veldania.med.mdo.dao
 			string[] vitalNames = { "facility", "timestamp", VitalHelper.TEMPERATURE, VitalHelper.PULSE,
 				VitalHelper.RESPIRATION, VitalHelper.BLOOD_PRESSURE, VitalHelper.WEIGHT, "units" };
 			vitals.ParseProperties = properties(vitalNames);
-			vitals.InputNamePropertyMap = new Hashtable { { "t", VitalHelper.TEMPERATURE }, { "w", VitalHelper.WEIGHT } };
+			vitals.InputNamePropertyMap = new Hashtable();
+			vitals.InputNamePropertyMap.Add("t", VitalHelper.TEMPERATURE);
+			vitals.InputNamePropertyMap.Add("w", VitalHelper.WEIGHT);
 			vitals.DataChunker = chunker(vitalNames);
-			return new Hashtable {
-				{ "fhie.allergies", listParser(typeof(AllergyRpt), "Facility", "Timestamp", "Reactants", "Type", "ObservationType", "Id") },
-				{ "fhie.consults", listParser(typeof(Consult), "Facility", "RequestDate", "ConsultService", "Status", "ProcedureType", "Text") },
-				{ "fhie.cytology", listParser(typeof(Cytology), "Facility", "CollectionDate", "Specimen", "AccessionNumber", "Diagnosis") },
-				{ "fhie.familyHistory", listParser(typeof(FamilyHistory), "Facility", "DateEntered", "Problem", "Relationship", "Text") },
-				{ "fhie.otherHistory", listParser(typeof(OtherHistory), "Facility", "DateEntered", "Finding", "Encounter", "Text") },
-				{ "fhie.socialHistory", listParser(typeof(SocialHistory), "Facility", "DateEntered", "Finding", "Text") },
-				{ "fhie.questionnaires", listParser(typeof(Questionnaire), "Facility", "DateEntered", "Title", "Text") },
-				{ "fhie.progressNotes", listParser(typeof(ProgressNote), "Facility", "Timestamp", "Title", "Id", "Text") },
-				{ "fhie.vitals", vitals },
-				{ "fhie.otherMedication", otherMedicationParser() }
-			};
+			Hashtable parsers = new Hashtable();
+			parsers.Add("fhie.allergies", listParser(typeof(AllergyRpt), "Facility", "Timestamp", "Reactants", "Type", "ObservationType", "Id"));
+			parsers.Add("fhie.consults", listParser(typeof(Consult), "Facility", "RequestDate", "ConsultService", "Status", "ProcedureType", "Text"));
+			parsers.Add("fhie.cytology", listParser(typeof(Cytology), "Facility", "CollectionDate", "Specimen", "AccessionNumber", "Diagnosis"));
+			parsers.Add("fhie.familyHistory", listParser(typeof(FamilyHistory), "Facility", "DateEntered", "Problem", "Relationship", "Text"));
+			parsers.Add("fhie.otherHistory", listParser(typeof(OtherHistory), "Facility", "DateEntered", "Finding", "Encounter", "Text"));
+			parsers.Add("fhie.socialHistory", listParser(typeof(SocialHistory), "Facility", "DateEntered", "Finding", "Text"));
+			parsers.Add("fhie.questionnaires", listParser(typeof(Questionnaire), "Facility", "DateEntered", "Title", "Text"));
+			parsers.Add("fhie.progressNotes", listParser(typeof(ProgressNote), "Facility", "Timestamp", "Title", "Id", "Text"));
+			parsers.Add("fhie.vitals", vitals);
+			parsers.Add("fhie.otherMedication", otherMedicationParser());
+			return parsers;
 		}
 
 		protected static IFormat otherMedicationParser()

@@ -17,7 +17,7 @@ namespace Spring.Rest.Client
 	{
 		public virtual HttpResponseMessage<T> Exchange<T>(string url, HttpMethod method, HttpEntity requestEntity, IDictionary<string, object> uriVariables)
 		{
-			string expanded = Regex.Replace(url, "\\{(\\w+)\\}", m => {
+			string expanded = Regex.Replace(url, "\\{(\\w+)\\}", delegate(Match m) {
 				object value;
 				if (!uriVariables.TryGetValue(m.Groups[1].Value, out value))
 				{
