@@ -13,15 +13,6 @@ namespace Backend.Tests.Dao
 	{
 		static readonly ITimeInterval YEARS = new TimeInterval(new MdoDate("20000101"), new MdoDate("20051231.235959"));
 
-		/// <summary>The patient of the DFN, as the visitor's look-up at the home site 500 selects it.</summary>
-		static IPatient patient(Sites sites, string dfn)
-		{
-			IPatientLookupDao lookup = sites.Factory.getPatientLookupDao(sites.visitor("500", "666001234"), sites["500"]);
-			IPatient patient = lookup.selectPatient(dfn);
-			((IConnectable)lookup).disconnect();
-			return patient;
-		}
-
 		[Fact]
 		public void NotesAndTheirDetailComeFromDasThroughTheDodSite()
 		{
@@ -29,7 +20,7 @@ namespace Backend.Tests.Dao
 			{
 				IUser user = sites.visitor("500", "666001234");
 				user.addSiteId("500", "10958");
-				IPatient pt = patient(sites, "100");
+				IPatient pt = sites.selected("100");
 				IPatientDataSourceDao dao = sites.Factory.getPatientDataDao(user, sites["200"], pt);
 				IList notes = dao.getProgressNotes(new ReportRequest(user, "ProgressNotes", pt, YEARS, 10));
 				Assert.Equal(2, notes.Count);
@@ -55,8 +46,8 @@ namespace Backend.Tests.Dao
 			{
 				IUser user = sites.visitor("500", "666001234");
 				user.addSiteId("500", "10958");
-				IPatientDataSourceDao dao = sites.Factory.getPatientDataDao(user, sites["200"], patient(sites, "100"));
-				Report error = (Report)Assert.Single(dao.getProgressNotes(new ReportRequest(user, "ProgressNotes", patient(sites, "101"), YEARS, 10)));
+				IPatientDataSourceDao dao = sites.Factory.getPatientDataDao(user, sites["200"], sites.selected("100"));
+				Report error = (Report)Assert.Single(dao.getProgressNotes(new ReportRequest(user, "ProgressNotes", sites.selected("101"), YEARS, 10)));
 				Assert.True(error.IsErrorEntry);
 				Assert.Equal("NotFound:Not Found", error.Text);
 
@@ -64,7 +55,7 @@ namespace Backend.Tests.Dao
 				gone.Id = sites["200"].getDataSourceByProtocol("DAS")[0].Source + "/notes/DN9";
 				gone.MimeType = "text/plain";
 				gone.Protocol = "DAS";
-				ReportDetail detail = (ReportDetail)((IList)((IDetailDao)dao).GetDetail(new ReportRequest(user, "200", patient(sites, "100"), "ProgressNotes", gone.Id, new object[] { gone })))[0];
+				ReportDetail detail = (ReportDetail)((IList)((IDetailDao)dao).GetDetail(new ReportRequest(user, "200", sites.selected("100"), "ProgressNotes", gone.Id, new object[] { gone })))[0];
 				Assert.True(detail.IsErrorEntry);
 				Assert.Equal("ERROR - Code NotFound", detail.ReportObject);
 				dao.disconnect();

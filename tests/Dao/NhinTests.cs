@@ -27,15 +27,6 @@ namespace Backend.Tests.Dao
 			return user;
 		}
 
-		/// <summary>The patient of the DFN, as the visitor's look-up at the home site 500 selects it.</summary>
-		static IPatient patient(Sites sites, string dfn)
-		{
-			IPatientLookupDao lookup = sites.Factory.getPatientLookupDao(sites.visitor("500", "666001234"), sites["500"]);
-			IPatient patient = lookup.selectPatient(dfn);
-			((IConnectable)lookup).disconnect();
-			return patient;
-		}
-
 		static T bean<T>(Sites sites, string name) where T : ISourceAware
 		{
 			T dao = (T)sites.Factory.ApplicationContext.GetObject(name);
@@ -49,7 +40,7 @@ namespace Backend.Tests.Dao
 			using (Sites sites = new Sites("500", "NHIN"))
 			{
 				DocQuery query = bean<DocQuery>(sites, "nhinDocQuery");
-				IList reports = query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(sites, "100"), YEARS));
+				IList reports = query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", sites.selected("100"), YEARS));
 				DocQueryReport ccd = (DocQueryReport)Assert.Single(reports);
 				Assert.Equal("Continuity of Care Document", ccd.Name);
 				Assert.Equal(new[] { "Summarization of Episode Note" }, ccd.ClassificationNames);
@@ -57,16 +48,16 @@ namespace Backend.Tests.Dao
 				Assert.Equal("20100101", ccd.ServiceStartTimeStamp.Date);
 				Assert.Equal("urn:oid:2.16.840.1.113883.3.1", ccd.AlternateSiteId);
 				Assert.Contains("<communityId>urn:oid:2.16.840.1.113883.3.1</communityId><repositoryId>1.3.6.1.4.1.99.1</repositoryId>", ccd.Id);
-				Assert.Equal(2, query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(sites, "100"), null)).Count);
+				Assert.Equal(2, query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", sites.selected("100"), null)).Count);
 
-				DocQueryReport unknown = (DocQueryReport)Assert.Single(query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(sites, "101"), YEARS)));
+				DocQueryReport unknown = (DocQueryReport)Assert.Single(query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", sites.selected("101"), YEARS)));
 				Assert.True(unknown.IsErrorEntry);
 				Assert.StartsWith("Error code: XDSUnknownPatientId", unknown.Name);
-				DocQueryReport fault = (DocQueryReport)Assert.Single(query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", patient(sites, "103"), YEARS)));
+				DocQueryReport fault = (DocQueryReport)Assert.Single(query.getNwhinReports(new ReportRequest(user(sites), "NwhinReports", sites.selected("103"), YEARS)));
 				Assert.True(fault.IsErrorEntry);
 				Assert.Equal("ERROR", fault.Name);
 				Assert.Contains("PatientId is required", fault.Id);
-				Assert.Null(query.getNwhinReports(new ReportRequest(user(sites), "RadiologyReports", patient(sites, "100"), YEARS)));
+				Assert.Null(query.getNwhinReports(new ReportRequest(user(sites), "RadiologyReports", sites.selected("100"), YEARS)));
 			}
 		}
 
@@ -75,7 +66,7 @@ namespace Backend.Tests.Dao
 		{
 			using (Sites sites = new Sites("500", "NHIN"))
 			{
-				IPatient pt = patient(sites, "100");
+				IPatient pt = sites.selected("100");
 				IDocQueryReport ccd = (IDocQueryReport)bean<DocQuery>(sites, "nhinDocQuery").getNwhinReports(new ReportRequest(user(sites), "NwhinReports", pt, YEARS))[0];
 				DocRetrieve retrieve = bean<DocRetrieve>(sites, "nhinDocRetrieve");
 				string text = retrieve.GetReportText(new ReportRequest(user(sites), "NHIN", pt, "NwhinReports", ccd.Id));
@@ -92,7 +83,7 @@ namespace Backend.Tests.Dao
 			using (Sites sites = new Sites("500", "NHIN"))
 			{
 				IUser visitor = user(sites);
-				IPatient pt = patient(sites, "100");
+				IPatient pt = sites.selected("100");
 				IPatientDataSourceDao dao = sites.Factory.getPatientDataDao(visitor, sites["NHIN"], pt);
 				IList rows = ((IReportListDao)dao).getNwhinReports(new ReportRequest(visitor, "NwhinReports", pt, YEARS));
 				Assert.Equal(2, rows.Count);
@@ -106,7 +97,7 @@ namespace Backend.Tests.Dao
 				Assert.Equal("CONTOSO COMMUNITY HOSPITAL", detail.Author);
 				Assert.Contains("Problems: Asthma", detail.Text);
 
-				IPatient other = patient(sites, "100");
+				IPatient other = sites.selected("100");
 				IList allergies = dao.getAllergyRptMDOs(other, null);
 				Assert.Equal(new[] { "CODEINE", "SHELLFISH" }, Array.ConvertAll(new ArrayList(allergies).ToArray(), a => ((AllergyRpt)a).Reactants));
 				Assert.Equal("20110314", ((AllergyRpt)allergies[0]).Timestamp.Date);

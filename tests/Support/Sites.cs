@@ -76,6 +76,15 @@ namespace Backend.Tests.Support
 			return user;
 		}
 
+		/// <summary>The patient of the DFN, as a visitor's look-up at the home site 500 selects it.</summary>
+		public IPatient selected(string dfn)
+		{
+			IPatientLookupDao lookup = Factory.getPatientLookupDao(visitor("500", "666001234"), this["500"]);
+			IPatient patient = lookup.selectPatient(dfn);
+			((IConnectable)lookup).disconnect();
+			return patient;
+		}
+
 		public static Patient patient()
 		{
 			Patient patient = new Patient();
