@@ -240,6 +240,8 @@ namespace Backend.Tests.Dao
 				Assert.Equal(2, components.Length);
 				IAHCompFile file = multi.getAHCompFile(components[1].Id, "500");
 				Assert.Equal(5, file.AHLimit);
+				Assert.Equal(-1, multi.getAHCompFile("25;GMTSRX", "500").AHLimit);
+				Assert.Null(multi.getAHCompFile(components[0].Id, "500"));
 				Assert.Equal(new[] { "Glucose", "Sodium" }, Array.ConvertAll(multi.getAHSubComp(file.AHFile, "500"), c => c.Name));
 				Assert.Equal("5", Assert.Single(multi.getAHSubCompPreDef("20", "500")).Id);
 				ITextRecord report = Assert.Single(multi.getAhReport("100", new List<IAHComponent> { components[1] }, "500"));

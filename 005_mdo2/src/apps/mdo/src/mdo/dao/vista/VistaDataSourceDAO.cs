@@ -355,9 +355,12 @@ public class VistaDataSourceDAO : AbstractVistaDataSourceDao, ILoginDao, IPatien
         /// <summary>The file a component's items are chosen from and their limit, "file^limit" (ORWRP2 HS COMP FILES).</summary>
         public override IAHCompFile getAHCompFile(string compSegment) {
             string[] pieces = StringUtils.split(call("ORWRP2 HS COMP FILES", compSegment), "^");
+            if (pieces.Length == 0) {
+                return null;
+            }
             AHCompFile file = new AHCompFile();
             file.AHFile = pieces[0];
-            if (pieces.Length > 1 && StringUtils.isNumeric(pieces[1])) {
+            if (pieces.Length > 1 && pieces[1].Length > 0 && StringUtils.isNumeric(pieces[1])) {
                 file.AHLimit = int.Parse(pieces[1]);
             }
             return file;
