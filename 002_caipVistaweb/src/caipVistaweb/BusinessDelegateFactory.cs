@@ -49,6 +49,7 @@ public class BusinessDelegateFactory
         {
             configureCaip(defaultCaipConfigFileName) ;
         }
+        caipConfiguredByClient = false;
 
 	}
 
