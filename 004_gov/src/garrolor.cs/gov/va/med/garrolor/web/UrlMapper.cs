@@ -16,9 +16,6 @@ namespace veldania.med.garrolor.web {
 		#region IHttpModule Members
 
 		public virtual void Dispose() {
-			if (map != null) {
-				map.Clear();
-			}
 			map = null;
 		}
 
