@@ -10,7 +10,8 @@ namespace veldania.med.garrolor.util.collections
   { 
 		public override bool Equals(Object obj) 
 		{
-			  return this.BaseItem.Equals(obj);
+			  AbstractDisposable other = obj as AbstractDisposable;
+			  return this.BaseItem.Equals(other != null ? other.BaseItem : obj);
 		}
    
 	   protected abstract object BaseItem{ get; }
