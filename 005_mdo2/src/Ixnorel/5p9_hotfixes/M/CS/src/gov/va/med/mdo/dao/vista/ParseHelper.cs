@@ -2316,7 +2316,7 @@ namespace veldania.med.mdo.dao.vista
                 if ( !"".Equals(pieces[2]) ) {
                     datum.DOB = MdoDateUtil.DateTimeString2MDOTimestamp(pieces[2]);
                 }
-                if ( !"".Equals(pieces[3]) ) {
+                if ( (pieces.Length > 3) && !"".Equals(pieces[3]) ) {
                     datum.NationalId = (INationalId) nationalIdFormat.parse(pieces[3]);
                 }
             }
