@@ -100,18 +100,28 @@ namespace veldania.med.mdo.dao
 
 		public void run( Object stateObject )
 		{
-			if ( queryParams == null || IsCancelled )
-			{
-				Dispose();
-				return;
-			}
+			IMultiSiteDAO dao;
+			object[] parameters;
+			IPropertyParameters methodParams;
+			string methodName;
+			IPatient pt;
+			MethodInfo foundMethod;
 
-			IMultiSiteDAO dao = queryParams.Dao;
-			object[] parameters = getParameters();
-			IPropertyParameters methodParams = queryParams.MethodParameters;
-			string methodName = queryParams.Method;
-			IPatient pt = queryParams.Patient;
-			MethodInfo foundMethod = getMethod( dao, methodName );
+			lock ( cancelLock )
+			{
+				if ( queryParams == null || IsCancelled )
+				{
+					Dispose();
+					return;
+				}
+
+				dao = queryParams.Dao;
+				parameters = getParameters();
+				methodParams = queryParams.MethodParameters;
+				methodName = queryParams.Method;
+				pt = queryParams.Patient;
+				foundMethod = getMethod( dao, methodName );
+			}
 
 			if ( IsCancelled )
 			{
