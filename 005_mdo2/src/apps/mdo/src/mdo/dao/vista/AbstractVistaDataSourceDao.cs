@@ -683,7 +683,7 @@ public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSour
         }
 
         private static string toMumpsSubscript(string value) {
-            if (value == null || Regex.IsMatch(value, "^[0-9.]*$")) {
+            if (value == null || Regex.IsMatch(value, "^[0-9.]+$")) {
                 return value;
             }
             return "\"" + value.Replace("\"", "\"\"") + "\"";
