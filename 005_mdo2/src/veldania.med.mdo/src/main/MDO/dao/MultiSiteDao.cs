@@ -1193,7 +1193,7 @@ namespace veldania.med.mdo.dao
 
         protected virtual object GetElectronMicroRpts(IPatient pt, ITimeInterval time, int maxRex, IPatientDataSourceDao dao)
 	    {
-		    return dao.getElectronMicroscopyMDO(pt.Id, time);
+		    return dao.getElectronMicroscopyMDO(dao.LocalPatientId, time);
 	    }
 
 	    public virtual void setElectronMicroscopyRpts(IPatient patient, ITimeInterval t)

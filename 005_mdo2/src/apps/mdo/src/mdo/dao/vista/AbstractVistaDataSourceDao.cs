@@ -682,7 +682,7 @@ public abstract class AbstractVistaDataSourceDao : AbstractConnectablePtDataSour
             } //for i
         }
 
-        private static string toMumpsSubscript(string value) {
+        protected static string toMumpsSubscript(string value) {
             if (value == null || Regex.IsMatch(value, "^[0-9.]+$")) {
                 return value;
             }

@@ -181,8 +181,8 @@ public class VistaDataSourceDAO : AbstractVistaDataSourceDao, ILoginDao, IPatien
         public override IPersonClass[] getPersonClassEntries(string id) {
             IList classes = new ArrayList();
             string entry = "0";
-            while (!"".Equals(entry = getVariableValue("$O(^VA(200," + id + ",\"USC1\"," + entry + "))"))) {
-                string[] pieces = StringUtils.split(getVariableValue("$G(^VA(200," + id + ",\"USC1\"," + entry + ",0))"), "^");
+            while (!"".Equals(entry = getVariableValue("$O(^VA(200," + toMumpsSubscript(id) + ",\"USC1\"," + entry + "))"))) {
+                string[] pieces = StringUtils.split(getVariableValue("$G(^VA(200," + toMumpsSubscript(id) + ",\"USC1\"," + entry + ",0))"), "^");
                 PersonClass personClass = new PersonClass();
                 personClass.Site = Site;
                 personClass.Value = pieces[0];
@@ -322,12 +322,12 @@ public class VistaDataSourceDAO : AbstractVistaDataSourceDao, ILoginDao, IPatien
         }
 
         public override IList getAllMedications(string ptId, ITimeInterval interval) {
-            string rex = orwrpReportText("OR_RXALL:ALL MEDICATIONS~RXALL;ORDV06;0;", _localPatientId, interval);
+            string rex = orwrpReportText("OR_RXALL:ALL MEDICATIONS~RXALL;ORDV06;0;", ptId, interval);
             return "".Equals(rex) ? null : ParseHelper.toRxop(rex, interval, Protocol, _daoContext.isDetailAvailable(ALL_MEDS));
         }
 
         public override IBasicLab[] getElectronMicroscopyMDO(string dfn, ITimeInterval interval) {
-            IList labs = ParseHelper.fillLabs(orwrpReportText("OR_EM:ELECTRON MICROSCOPY~EM;ORDV02;0;", _localPatientId, interval), Protocol, typeof(BasicLab), _daoContext.isDetailAvailable("elecMicro"));
+            IList labs = ParseHelper.fillLabs(orwrpReportText("OR_EM:ELECTRON MICROSCOPY~EM;ORDV02;0;", dfn, interval), Protocol, typeof(BasicLab), _daoContext.isDetailAvailable("elecMicro"));
             if (labs == null) {
                 return null;
             }
