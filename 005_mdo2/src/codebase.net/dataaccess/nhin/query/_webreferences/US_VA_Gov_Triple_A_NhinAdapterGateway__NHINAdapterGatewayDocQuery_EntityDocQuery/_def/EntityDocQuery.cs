@@ -153,6 +153,8 @@ namespace veldania.med.mdo.dao.nhin.query {
         
         private IdentifiableType[] registryObjectListField;
         
+        private IdentifiableType[] identifiableListField;
+        
         private string startIndexField;
         
         private string totalResultCountField;
@@ -178,10 +180,10 @@ namespace veldania.med.mdo.dao.nhin.query {
         [System.Xml.Serialization.XmlArrayItemAttribute("Identifiable", IsNullable=false)]
         public IdentifiableType[] IdentifiableList {
             get {
-                return this.registryObjectListField;
+                return this.identifiableListField;
             }
             set {
-                this.registryObjectListField = value;
+                this.identifiableListField = value;
             }
         }
         
