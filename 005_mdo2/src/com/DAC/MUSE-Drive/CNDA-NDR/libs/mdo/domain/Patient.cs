@@ -376,9 +376,9 @@ namespace veldania.med.mdo.person
 			{
 				get
 				{
-					for(int i=0;i<deceasedDates.Length;i++)
+					for(int i=0;deceasedDates != null && i<deceasedDates.Length;i++)
 					{
-						if(!"".Equals(deceasedDates[i].Text))
+						if(deceasedDates[i] != null && !"".Equals(deceasedDates[i].Text))
 						{
 							return deceasedDates[i].Text;
 						}
@@ -397,7 +397,7 @@ namespace veldania.med.mdo.person
 			/// </returns>
 			public virtual ITextRecord getDeceasedDate(IFacility site)
 			{
-				if (site != null)
+				if (site != null && deceasedDates != null)
 				{
 					for(int i=0;i<deceasedDates.Length;i++)
 					{
@@ -1691,8 +1691,8 @@ namespace veldania.med.mdo.person
 				string patient = "<Patient>\n";
 
 				// attributes
-				string lastName = "  <LastName>" + PrimaryName.LastName + "</LastName>\n";
-				lastName += "  <FirstName>" + PrimaryName.FirstName + "</FirstName>\n";
+				string lastName = "  <LastName>" + xmlEscape(PrimaryName.LastName) + "</LastName>\n";
+				lastName += "  <FirstName>" + xmlEscape(PrimaryName.FirstName) + "</FirstName>\n";
 				string id = "";
 				if (NationalId != null) 
 				{
@@ -1709,14 +1709,14 @@ namespace veldania.med.mdo.person
 						if(meds[i] is IMedication) {
 							IMedication m = (IMedication)meds[i];
 							_meds += "    <Medication>\n";
-							_meds += "      <Name>" + m.Name + "</Name>\n";
-							_meds += "      <Status>" + m.Status + "</Status>\n";
+							_meds += "      <Name>" + xmlEscape(m.Name) + "</Name>\n";
+							_meds += "      <Status>" + xmlEscape(m.Status) + "</Status>\n";
 							if(m.VisitType != null && m.VisitType.Text != null) {
-								_meds += "      <Inpatient>" + m.VisitType.Text + "</Inpatient>\n";
+								_meds += "      <Inpatient>" + xmlEscape(m.VisitType.Text) + "</Inpatient>\n";
 							}
 							string instructions = m.Order.Text;
 							if(instructions != null && !("".Equals(instructions))) {
-								_meds += "      <Instructions>" + instructions + "</Instructions>\n";
+								_meds += "      <Instructions>" + xmlEscape(instructions) + "</Instructions>\n";
 							}
 							_meds += "    </Medication>\n";
 						}
@@ -1736,8 +1736,8 @@ namespace veldania.med.mdo.person
 							if(text != null && !("".Equals(text))) {
 								_notes += "    <ProgressNote>\n";
 								_notes += "      <Date>" + MdoDateUtil.toDateTimeString(n.Timestamp == null ? "" : n.Timestamp.ToString()) + "</Date>\n";
-								_notes += "      <Author>" + n.Author.Signature + "</Author>\n";
-								_notes += "      <Text>\n" + n.Text + "\n</Text>\n";
+								_notes += "      <Author>" + xmlEscape(n.Author.Signature) + "</Author>\n";
+								_notes += "      <Text>\n" + xmlEscape(n.Text) + "\n</Text>\n";
 								_notes += "    </ProgressNote>\n";
 							}
 						}
@@ -1749,6 +1749,11 @@ namespace veldania.med.mdo.person
 
 				// concat them
 				return patient + lastName + nid + dob + gen + _meds + _notes + "</Patient>\n";
+			}
+
+			private static string xmlEscape(object value)
+			{
+				return value == null ? "" : System.Security.SecurityElement.Escape(value.ToString());
 			}
 
 			/// <summary>
