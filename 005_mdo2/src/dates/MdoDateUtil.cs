@@ -109,12 +109,13 @@ namespace veldania.med.mdo.dates{
                     year = vaDateFormat[2];
 
                 }
-                else if (vaFormatDate[0].IndexOf(",") != -1)
+                else if (vaFormatDate[0].IndexOf(",") != -1 || char.IsLetter(vaFormatDate[0][0]))
                 {        //eg. "Jan 2, 2004" or "Jan2,2004" or "Jan 2 2004"
                     string dateStr = dateString;
 
                     dateStr = dateStr.Replace(", ", ",");
                     dateStr = dateStr.Replace(' ', ',');
+                    dateStr = Regex.Replace(dateStr, "^([A-Za-z]+)(\\d)", "$1,$2");
 
                     string[] vaDateFormat = StringUtils.split(dateStr, ",");
 
