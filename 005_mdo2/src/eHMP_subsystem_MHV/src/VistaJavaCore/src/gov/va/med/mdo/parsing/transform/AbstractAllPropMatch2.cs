@@ -81,11 +81,11 @@ namespace veldania.med.mdo.parsing.transform
             {
                 if (valueObject.GetType().IsArray)
                 {
-                    Object[] objs = (Object[])valueObject;
+                    Array objs = (Array)valueObject;
                     StringBuilder buf = new StringBuilder();
                     for (int i = 0; i < objs.Length; i++)
                     {
-                        buf.Append(objs[i].ToString());
+                        buf.Append(objs.GetValue(i).ToString());
                     }
                     return buf.ToString();
                 }
