@@ -289,7 +289,8 @@ namespace veldania.med.mdo.parsing
 			
 			// lower case is cheaper than EqualsIgnoreCase
 			typeName = typeName.Trim().ToLower();
-			if (reader.Read())
+			bool isEmpty = reader.IsEmptyElement;
+			if (isEmpty || reader.Read())
 			{
 				System.Object newVal = null;
 				if ("string".Equals(typeName))
@@ -328,7 +329,7 @@ namespace veldania.med.mdo.parsing
 			}
 			
 			
-			while (!reader.NodeType.Equals(XmlNodeType.EndElement))
+			while (!isEmpty && !reader.NodeType.Equals(XmlNodeType.EndElement))
 			{
 				if (!reader.Read())
 					break;
