@@ -172,7 +172,6 @@ namespace veldania.med.mdo.person
 		public override int GetHashCode()
 		{
 			int hashCode = BeanUtil.hashCodeNullSafe(natId) + BeanUtil.hashCodeNullSafe(gender) + BeanUtil.hashCodeNullSafe(ethnicity) + BeanUtil.hashCodeNullSafe(dob) + BeanUtil.hashCodeNullSafe(primaryName);
-			hashCode += getIdMapHash();
 			return hashCode;
 		}
 		
