@@ -1,5 +1,6 @@
 
 namespace veldania.med.mdo {
+    [System.Serializable]
     public class NamedIdentifiable : INamedIdentifiable {
         protected string _id;
         protected string _name;
