@@ -64,7 +64,6 @@ namespace veldania.med.mdo
         /// <summary>
         /// Various formats of reports could exist...while there are highly generic implementations, this is a 'known type'
         /// </summary>
-        [NonSerialized]
         private string _title;
 
         
