@@ -108,7 +108,11 @@ namespace veldania.med.mdo.dao.cds.vhim21 {
 				return -1;
 			}
 			
-			return int.Parse ( child.InnerText );
+			int refillsRemaining;
+			if ( ! int.TryParse ( child.InnerText, out refillsRemaining ) ) {
+				return -1;
+			}
+			return refillsRemaining;
 		}
 
 		protected virtual int getTotalRefills ( XmlNode rxNode ) {
