@@ -110,6 +110,7 @@ namespace veldania.med.mdo.text
 		public DoubleText(System.String text, int decPlaces):this(text)
 		{
 			DecimalPlaces = decPlaces;
+			Text = text;
 		}
 		
 		/// <summary> Compare with respect to double values</summary>
