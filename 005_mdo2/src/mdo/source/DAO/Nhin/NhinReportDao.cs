@@ -715,6 +715,7 @@ namespace veldania.med.mdo.dao.nhin
             {
                 logger.Error(Site.Id + " getNwhinReportsInternal", e);
                 results = ErrorDataHelper.getNhinErrorList(Site, e, Protocol);
+                return results;
             }
 
             if (saveParametersToPatient)
