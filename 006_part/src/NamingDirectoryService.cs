@@ -146,6 +146,8 @@ namespace veldania.med.namingdirectory.webservice{
 		private Exception convertSoapException(SoapException soapException)
 		{
 			XmlNode details = soapException.Detail;
+			if (details == null || details.FirstChild == null)
+				return soapException;
 			XmlNode nodeWithStackTrace = details.FirstChild;
 			XmlNode stackTraceNode = nodeWithStackTrace.FirstChild;
 			String exceptionName = nodeWithStackTrace.LocalName;
