@@ -92,7 +92,7 @@ namespace veldania.med.soa.utils.service
         /// </summary>
         public void sortAvailableLocations() 
         {
-			sortedLocations = new System.Collections.SortedList();
+			sortedLocations = new System.Collections.SortedList(new PriorityComparer());
             if( _locations != null && _locations.Length > 0 ) {
 				// Put the locations in a sortable list
 				foreach(ServiceLocationVO location in _locations)
@@ -130,6 +130,15 @@ namespace veldania.med.soa.utils.service
         public void removeSortedServiceLocation(int i)
         {
             sortedLocations.RemoveAt(i);
+        }
+
+        private class PriorityComparer : IComparer
+        {
+            public int Compare(object x, object y)
+            {
+                int result = Comparer.Default.Compare(x, y);
+                return result == 0 ? 1 : result;
+            }
         }
 	}
 }
