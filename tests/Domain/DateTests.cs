@@ -20,6 +20,8 @@ namespace Backend.Tests.Domain
 			Assert.Equal("20031225.080500", MdoDateUtil.vistaDate2MDOString("12/25/03@8:05"));
 			Assert.Equal("20040812.112300", MdoDateUtil.vistaDate2MDOString("20040812112300-0500"));
 			Assert.Equal("*SENSITIVE*", MdoDateUtil.vistaDate2MDOString("*SENSITIVE*"));
+			Assert.Equal("20040102.000000", MdoDateUtil.vistaDate2MDOString("Jan 2, 2004"));
+			Assert.Equal("20040102.104555", MdoDateUtil.vistaDate2MDOString("Jan2,2004 10:45:55"));
 			Assert.Equal("08/12/2004 11:23", MdoDateUtil.toDateTimeString(fileman, "MM/dd/yyyy HH:mm"));
 			Assert.Equal("20040812.112300", new MdoDateFormatter().parse("200408121123").ToString());
 		}

@@ -31,6 +31,8 @@ namespace Backend.Tests.Domain
 			Patient p = patient();
 			Assert.Equal("M", p.Gender);
 			Assert.Equal("7", p.getIdForSite("200"));
+			Assert.Null(p.DeceasedDate);
+			Assert.Null(p.getDeceasedDate(new Facility("506")));
 			p.addSiteId("200", "8");
 			Assert.Equal("7", p.getIdForSite("200"));
 
@@ -94,6 +96,8 @@ namespace Backend.Tests.Domain
 			Assert.Contains("<NationalId>666001234</NationalId>", xml);
 			Assert.Contains("<DOB>01/02/1945</DOB>", xml);
 			Assert.Contains("<Instructions>TAKE ONE DAILY</Instructions>", xml);
+			med.Name = "SULFAMETHOXAZOLE & TRIMETHOPRIM";
+			Assert.Contains("<Name>SULFAMETHOXAZOLE &amp; TRIMETHOPRIM</Name>", p.toXml());
 		}
 
 		[Fact]

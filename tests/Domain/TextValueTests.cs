@@ -15,6 +15,7 @@ namespace Backend.Tests.Domain
 			DoubleText weight = new DoubleText("182.50");
 			Assert.True(weight.IsValid);
 			Assert.Equal(182.5, weight.Double);
+			Assert.Equal("182.46", new DoubleText("182.456", 2).Text);
 			DoubleText bad = new DoubleText("unavailable");
 			Assert.False(bad.IsValid);
 			Assert.Equal("unavailable", bad.Text);

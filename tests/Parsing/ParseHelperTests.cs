@@ -94,7 +94,7 @@ namespace Backend.Tests.Parsing
 		[Fact]
 		public void PatientsAndUsersFromLookupRows()
 		{
-			Patient[] patients = ParseHelper.toPatients("100^DOE,JOHN^2450102^666001234\n101^SMITH,ANN^^^^JONES,ANN\n",
+			Patient[] patients = ParseHelper.toPatients("100^DOE,JOHN^2450102^666001234\n101^SMITH,ANN^^^^JONES,ANN\n102^ROE,RICHARD^2500315\n",
 				new DefaultPersonNameFormat(), new USNationalIdFormat());
 			Assert.Equal("100", patients[0].Id);
 			Assert.Equal("DOE", patients[0].PrimaryName.LastName);
@@ -102,6 +102,7 @@ namespace Backend.Tests.Parsing
 			Assert.Equal("666001234", patients[0].NationalId.RawNationalId);
 			Assert.Equal("JONES", patients[1].PrimaryName.LastName);
 			Assert.Equal("SMITH", patients[1].Alias.LastName);
+			Assert.Equal("19500315.000000", patients[2].DOB.ToString());
 
 			IUser[] users = ParseHelper.toUsers(new Site("506", "ANN ARBOR"), "10958^DOE,JANE\nnot a user\n", new DefaultPersonNameFormat());
 			Assert.Single(users);

@@ -92,6 +92,7 @@ namespace Backend.Tests.Parsing
 			Assert.Equal("20040812.112300", penicillin.Timestamp.ToString());
 			Assert.True(((AllergyRpt)rows[1]).IsErrorEntry);
 			Assert.Empty((IList)parser.parse("  "));
+			Assert.Equal(new ArrayList { "a", "", "b" }, new XmlParser().parse("<list><string>a</string><string/><string>b</string></list>"));
 			Assert.ThrowsAny<Exception>(() => new XmlParser().parse("<list><no.such.Type/></list>"));
 		}
 	}

@@ -60,6 +60,10 @@ namespace Backend.Tests.Services
 				found.sortAvailableLocations();
 				Assert.Equal(2, found.getSortedServiceLocationsSize());
 				Assert.Equal("http://127.0.0.1:1/a", found.getSortedServiceLocation(0).getTarget());
+				ServiceInfoVO twins = new ServiceInfoVO();
+				twins.locations = new object[] { location("http://127.0.0.1:1/c", 1, ServiceStateEnum._AVAILABLE), location("http://127.0.0.1:1/d", 1, ServiceStateEnum._AVAILABLE) };
+				twins.sortAvailableLocations();
+				Assert.Equal(2, twins.getSortedServiceLocationsSize());
 
 				found.description = "clinical data";
 				client.updateService(found);
