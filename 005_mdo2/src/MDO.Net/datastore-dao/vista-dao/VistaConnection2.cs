@@ -805,16 +805,16 @@ namespace veldania.med.mdo.dao.vista
 				if (this.isItPingTimeYet(time) == false)
 				{
 					// Sleep for a while...
-					int time2 = this.getNextWakeWait(time);
+					int wait = this.getNextWakeWait(time);
 
 					// Debug logging...
 					if (this.callLogging)
 					{
-						this.callLogger.Debug(this.getHostDetails() + " now sleeping for " + time2 + " milliseconds...");
+						this.callLogger.Debug(this.getHostDetails() + " now sleeping for " + wait + " milliseconds...");
 					}
 
 					// Sleep for remaining allowed milliseconds...
-					Thread.Sleep( time2 );
+					Thread.Sleep( wait );
 				}
 				else // When it's time to ping...
 				{

@@ -406,7 +406,7 @@ namespace veldania.med.mdo.dao
 		    method = typeof(IPatientDataSourceDao).GetMethod(methodName, types);
 		    IList list = new ArrayList();
 		    IDaoIterator daoIterator = getDaoIterator();
-		    object obj2 = null;
+		    object result = null;
 		    while (daoIterator.moveNext())
 		    {
 			    timerStart(daoIterator.Current.Site.Id);
@@ -425,8 +425,8 @@ namespace veldania.med.mdo.dao
 				    {
 					    parameters[1] = time;
 				    }
-				    obj2 = method.Invoke(daoIterator.Current, parameters);
-				    addResultToList(list, obj2);
+				    result = method.Invoke(daoIterator.Current, parameters);
+				    addResultToList(list, result);
 			    }
 			    catch (Exception ex)
 			    {
@@ -522,8 +522,8 @@ namespace veldania.med.mdo.dao
 		    int index = 0;
 		    while (enumerator.MoveNext())
 		    {
-				ISite site2 = (ISite)enumerator.Current;
-			    siteArray[index++] = site2;
+				ISite site = (ISite)enumerator.Current;
+			    siteArray[index++] = site;
 		    }
 		    return siteArray;
 	    }
@@ -1024,53 +1024,53 @@ namespace veldania.med.mdo.dao
             {
                 siteListString = null;
                 validateData(data);
-                ISite[] site = null;
+                ISite[] remoteSites = null;
                 IRemoteData remoteData = data.RemoteDataProvider.getRemoteData(data.User, data.Patient);
                 if (remoteData != null)
                 {
-                    site = getSiteArrayFromFacilities(remoteData.Sites);
+                    remoteSites = getSiteArrayFromFacilities(remoteData.Sites);
                     data.Patient.RemoteData = remoteData;
                 }
-                ISite site2 = null;
+                ISite cdsSite = null;
                 if (!((data.Patient.Id == null) || data.Patient.Id.Equals("")))
                 {
-                    site2 = getSiteTable().getSite("CDS");
+                    cdsSite = getSiteTable().getSite("CDS");
                 }
-                int num = 0;
-                if (site != null)
+                int count = 0;
+                if (remoteSites != null)
                 {
-                    num = site.Length;
+                    count = remoteSites.Length;
                 }
-                if (site2 != null)
+                if (cdsSite != null)
                 {
-                    num++;
+                    count++;
                 }
-                ISite[] site3 = null;
-                if (num != 0)
+                ISite[] sites = null;
+                if (count != 0)
                 {
-                    site3 = new Site[num];
-                    if (site != null)
+                    sites = new Site[count];
+                    if (remoteSites != null)
                     {
-                        for (int i = 0; i < site.Length; i++)
+                        for (int i = 0; i < remoteSites.Length; i++)
                         {
-                            site3[i] = site[i];
+                            sites[i] = remoteSites[i];
                         }
                     }
-                    if (site2 != null)
+                    if (cdsSite != null)
                     {
-                        site3[site3.Length - 1] = site2;
+                        sites[sites.Length - 1] = cdsSite;
                     }
                 }
-                if (site3 != null)
+                if (sites != null)
                 {
-                    siteCount = site3.Length + 1;
+                    siteCount = sites.Length + 1;
                 }
                 else
                 {
                     siteCount = 1;
                 }
                 setDaoSetupRunning(true);
-                setMultiSiteData(data, site3, data.DaoFactory, remoteData);
+                setMultiSiteData(data, sites, data.DaoFactory, remoteData);
                 lookupDao = data.LookupDao;
                 setDaoSetupDone(true);
             }
@@ -1213,7 +1213,7 @@ namespace veldania.med.mdo.dao
 
 	    public virtual void setFamilyHistory(IPatient patient, ITimeInterval interval)
 	    {
-		    patient.FamilyHistory = GetRecordsWithDelegate("familyHistory", patient, interval, 0x2710, new GetDomainData(GetFamilyHistories));
+		    patient.FamilyHistory = GetRecordsWithDelegate("familyHistory", patient, interval, 10000, new GetDomainData(GetFamilyHistories));
 	    }
 
 	    public virtual void setFullCaptionedMedicineRpts(IPatient patient, ITimeInterval t)
@@ -1389,7 +1389,7 @@ namespace veldania.med.mdo.dao
 				for (int i = 0; i < remoteSites.Length; i++)
 				{
 					ISite site = remoteSites[i];
-					IPatientDataSourceDao dao3 = null;
+					IPatientDataSourceDao siteDao = null;
 					try
 					{
 						if (getSiteTable().getSite(site.Id) == null)
@@ -1399,45 +1399,45 @@ namespace veldania.med.mdo.dao
 						else
 						{
 							site = getSiteTable().getSite(site.Id);
-							dao3 = daoFactory.getPatientDataDao(data.User, site, data.Patient);
+							siteDao = daoFactory.getPatientDataDao(data.User, site, data.Patient);
 
-							if (dao3 == null)
+							if (siteDao == null)
 							{
 								Exception e = new Exception("data access object could not be created for given site: " + site.Id);
 								getLocalLogger().Error("No DAO for site '" + site.Id + "'", e);
 								list.Add(new ExceptionSite(site, e, maybeGetLastSeenDate(site, remoteData)));
 							}
-							else if ((dao3.LocalPatientId == null) || "".Equals(dao3.LocalPatientId))
+							else if ((siteDao.LocalPatientId == null) || "".Equals(siteDao.LocalPatientId))
 							{
-								Exception exception4 = new Exception("Remote system did not recognize MPI patient ID");
-								getLocalLogger().Error("Getting local ID from MPI ID failed (Site " + site.Name + ")", exception4);
-								list.Add(new ExceptionSite(site, exception4, maybeGetLastSeenDate(site, remoteData)));
-								dao3.disconnect();
+								Exception notRecognized = new Exception("Remote system did not recognize MPI patient ID");
+								getLocalLogger().Error("Getting local ID from MPI ID failed (Site " + site.Name + ")", notRecognized);
+								list.Add(new ExceptionSite(site, notRecognized, maybeGetLastSeenDate(site, remoteData)));
+								siteDao.disconnect();
 							}
 							else
 							{
-								daos.Add(site.Id, dao3);
-								if ((instRefDao == null) && (dao3 is IInstitutionRefDao))
+								daos.Add(site.Id, siteDao);
+								if ((instRefDao == null) && (siteDao is IInstitutionRefDao))
 								{
-									instRefDao = (IInstitutionRefDao)dao3;
+									instRefDao = (IInstitutionRefDao)siteDao;
 								}
-								if (dao3 is IBaseCdsDao)
+								if (siteDao is IBaseCdsDao)
 								{
-									cDao = (IBaseCdsDao)dao3;
+									cDao = (IBaseCdsDao)siteDao;
 								}
 							}
 						}
 					}
-					catch (Exception exception2)
+					catch (Exception setupError)
 					{
 						string message = site.Id + " had an unexpected error setting up visitor user:" + data.User.PrimaryName + " pt#" + data.Patient.Id;
-						exception2 = getRootException(exception2);
-						getLocalLogger().Error(message, exception2);
-						if (dao3 != null)
+						setupError = getRootException(setupError);
+						getLocalLogger().Error(message, setupError);
+						if (siteDao != null)
 						{
-							dao3.disconnect();
+							siteDao.disconnect();
 						}
-						list.Add(new ExceptionSite(site, exception2, maybeGetLastSeenDate(site, remoteData)));
+						list.Add(new ExceptionSite(site, setupError, maybeGetLastSeenDate(site, remoteData)));
 					}
 				}
 				if (data.LookupDao is IInstitutionRefDao)
@@ -1545,7 +1545,7 @@ namespace veldania.med.mdo.dao
 
 	    public virtual void setOtherHistory(IPatient patient, ITimeInterval interval)
 	    {
-		    patient.OtherHistory = GetRecordsWithDelegate("otherHistory", patient, interval, 0x2710, new GetDomainData(GetOtherHists));
+		    patient.OtherHistory = GetRecordsWithDelegate("otherHistory", patient, interval, 10000, new GetDomainData(GetOtherHists));
 	    }
 
 	    public virtual void setOtherMeds(IPatient patient, ITimeInterval interval)
@@ -1622,7 +1622,7 @@ namespace veldania.med.mdo.dao
 
 	    public virtual void setQuestionnaires(IPatient patient, ITimeInterval interval)
 	    {
-		    patient.Questionnaires = GetRecordsWithDelegate("questionnaires", patient, interval, 0x2710, new GetDomainData(GetQuestionnaires));
+		    patient.Questionnaires = GetRecordsWithDelegate("questionnaires", patient, interval, 10000, new GetDomainData(GetQuestionnaires));
 	    }
 
         protected virtual object GetRadiologyReports(IPatient pt, ITimeInterval time, int maxRex, IPatientDataSourceDao dao)
@@ -1788,7 +1788,7 @@ namespace veldania.med.mdo.dao
 
 	    public virtual void setSocialHistory(IPatient patient, ITimeInterval interval)
 	    {
-			patient.SocialHistory = GetRecordsWithDelegate("socialHistory", patient, interval, 0x2710, new GetDomainData(GetSocialHist));
+			patient.SocialHistory = GetRecordsWithDelegate("socialHistory", patient, interval, 10000, new GetDomainData(GetSocialHist));
 	    }
 
 	    public virtual void setSuppFeedings(IPatient patient, ITimeInterval t)
@@ -1889,15 +1889,15 @@ namespace veldania.med.mdo.dao
 
 	    public virtual void setVitals(IPatient patient, ITimeInterval time)
 	    {
-			IList results = GetRecordsWithDelegate("vitals", patient, time, 0x4e20, new GetDomainData(GetVitals));
+			IList results = GetRecordsWithDelegate("vitals", patient, time, 20000, new GetDomainData(GetVitals));
 		    if (results != null)
 		    {
 			    int idCounter = 0;
-			    foreach (object obj2 in results)
+			    foreach (object row in results)
 			    {
-				    if (obj2 is IObservation)
+				    if (row is IObservation)
 				    {
-					    ((IObservation)obj2).Id = idCounter.ToString();
+					    ((IObservation)row).Id = idCounter.ToString();
 					    idCounter++;
 				    }
 			    }
@@ -2026,15 +2026,15 @@ namespace veldania.med.mdo.dao
 		    }
 		    StopWatch timer = new StopWatch("GetDetail");
 		    timer.start(req.SiteId + ":" + req.ReportType);
-		    object obj2 = dao.GetDetail(req);
+		    object detail = dao.GetDetail(req);
 		    timer.stop();
 		    if (logger.IsDebugEnabled)
 		    {
 			    logger.Debug(timer);
 		    }
-		    req.Patient.SetDetail(req.SiteId, req.ReportType, req.DetailId, obj2);
+		    req.Patient.SetDetail(req.SiteId, req.ReportType, req.DetailId, detail);
 		    req.Patient.putPropertyTimer(req.ReportType + "_detail", timer);
-		    return obj2;
+		    return detail;
 	    }
 
         protected virtual object GetPathologyStudies(IPatient pt, ITimeInterval time, int maxRex, IPatientDataSourceDao dao)

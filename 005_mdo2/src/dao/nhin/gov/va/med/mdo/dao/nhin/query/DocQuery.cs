@@ -205,12 +205,12 @@ namespace veldania.med.mdo.dao.nhin.query
                     sw.stop();
                 }
                 logger.Error(reportRequest + " error getting NwHIN report list", e);
-                DocQueryReport report2 = new DocQueryReport();
-                report2.IsErrorEntry = true;
-                report2.Id = e.Message;
-                report2.Name = "ERROR";
-                report2.CreationTimeStamp = new MdoDate("99999999.999999");
-                return CollectionUtils.getListOfOneItem(report2);
+                DocQueryReport errorReport = new DocQueryReport();
+                errorReport.IsErrorEntry = true;
+                errorReport.Id = e.Message;
+                errorReport.Name = "ERROR";
+                errorReport.CreationTimeStamp = new MdoDate("99999999.999999");
+                return CollectionUtils.getListOfOneItem(errorReport);
             }
             finally
             {
