@@ -1691,8 +1691,8 @@ namespace veldania.med.mdo.person
 				string patient = "<Patient>\n";
 
 				// attributes
-				string lastName = "  <LastName>" + xmlEscape(PrimaryName.LastName) + "</LastName>\n";
-				lastName += "  <FirstName>" + xmlEscape(PrimaryName.FirstName) + "</FirstName>\n";
+				string lastName = "  <LastName>" + XmlTemplateHelper.escapeXml(PrimaryName.LastName) + "</LastName>\n";
+				lastName += "  <FirstName>" + XmlTemplateHelper.escapeXml(PrimaryName.FirstName) + "</FirstName>\n";
 				string id = "";
 				if (NationalId != null) 
 				{
@@ -1709,14 +1709,14 @@ namespace veldania.med.mdo.person
 						if(meds[i] is IMedication) {
 							IMedication m = (IMedication)meds[i];
 							_meds += "    <Medication>\n";
-							_meds += "      <Name>" + xmlEscape(m.Name) + "</Name>\n";
-							_meds += "      <Status>" + xmlEscape(m.Status) + "</Status>\n";
+							_meds += "      <Name>" + XmlTemplateHelper.escapeXml(m.Name) + "</Name>\n";
+							_meds += "      <Status>" + XmlTemplateHelper.escapeXml(m.Status) + "</Status>\n";
 							if(m.VisitType != null && m.VisitType.Text != null) {
-								_meds += "      <Inpatient>" + xmlEscape(m.VisitType.Text) + "</Inpatient>\n";
+								_meds += "      <Inpatient>" + XmlTemplateHelper.escapeXml(m.VisitType.Text) + "</Inpatient>\n";
 							}
 							string instructions = m.Order.Text;
 							if(instructions != null && !("".Equals(instructions))) {
-								_meds += "      <Instructions>" + xmlEscape(instructions) + "</Instructions>\n";
+								_meds += "      <Instructions>" + XmlTemplateHelper.escapeXml(instructions) + "</Instructions>\n";
 							}
 							_meds += "    </Medication>\n";
 						}
@@ -1736,8 +1736,8 @@ namespace veldania.med.mdo.person
 							if(text != null && !("".Equals(text))) {
 								_notes += "    <ProgressNote>\n";
 								_notes += "      <Date>" + MdoDateUtil.toDateTimeString(n.Timestamp == null ? "" : n.Timestamp.ToString()) + "</Date>\n";
-								_notes += "      <Author>" + xmlEscape(n.Author.Signature) + "</Author>\n";
-								_notes += "      <Text>\n" + xmlEscape(n.Text) + "\n</Text>\n";
+								_notes += "      <Author>" + XmlTemplateHelper.escapeXml(n.Author.Signature) + "</Author>\n";
+								_notes += "      <Text>\n" + XmlTemplateHelper.escapeXml(n.Text) + "\n</Text>\n";
 								_notes += "    </ProgressNote>\n";
 							}
 						}
@@ -1751,10 +1751,6 @@ namespace veldania.med.mdo.person
 				return patient + lastName + nid + dob + gen + _meds + _notes + "</Patient>\n";
 			}
 
-			private static string xmlEscape(object value)
-			{
-				return value == null ? "" : System.Security.SecurityElement.Escape(value.ToString());
-			}
 
 			/// <summary>
 			/// method sets the value for a detail identified by a detail ID along with
