@@ -99,7 +99,7 @@ namespace Backend.Tests.Dao
 				Assert.Equal(3, assembled(exceptUser, sites.visitor("506", "666001234")).Length);
 
 				RemoveByUserTreatingListAssm byUser = new RemoveByUserTreatingListAssm();
-				byUser.UserSiteIdExclusionMap = new Hashtable { { "500", new ArrayList { "506" } } };
+				byUser.UserSiteIdExclusionMap = new Hashtable { { "VISITOR,REMOTE", new ArrayList { "506" } } };
 				Assert.Equal(new[] { "200", "998" }, assembled(byUser, user));
 
 				SiteTypeTreatingListAssembler byType = new SiteTypeTreatingListAssembler();

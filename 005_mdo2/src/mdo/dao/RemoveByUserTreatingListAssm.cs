@@ -55,7 +55,7 @@ namespace veldania.med.mdo.dao
 			if ( siteData == null || siteData.Count < 1 ) return;
 
 			int i = 0;
-			if( this.userSiteExclusionMap.ContainsKey( user.Site.Id ) )
+			if( this.userSiteExclusionMap.ContainsKey( user.PrimaryName.ToString() ) )
 			{
 				while ( i < siteData.Count )
 				{
@@ -73,7 +73,7 @@ namespace veldania.med.mdo.dao
 		{
 			if ( svData == null || svData.SiteId == null ) return false;
 
-			return this.userSiteExclusionMap[aUser.Site.Id].Contains( svData.SiteId );
+			return this.userSiteExclusionMap[aUser.PrimaryName.ToString()].Contains( svData.SiteId );
 		}
 
 		protected IDictionary<String, ISet > userSiteExclusionMap;
